@@ -1,0 +1,11 @@
+using TouchCombined;
+
+/// <summary>
+/// A modal button group that claims touches while shown.
+/// </summary>
+public interface ModalButtonContainer
+{
+		bool isTouched (SlotMachinetouch touch);
+	
+		void Destroy ();
+}

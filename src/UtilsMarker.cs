@@ -1,0 +1,9 @@
+/// <summary>
+/// Empty class with no members.
+/// </summary>
+internal class UtilsMarker
+{
+		public UtilsMarker ()
+		{
+		}
+}
