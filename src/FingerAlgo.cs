@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using TouchCombined;
+using static TouchCombined;
 
 /// <summary>
 /// Maps a touch on the reel area to a wheel and a front symbol, accepts it only near the symbol

@@ -10,7 +10,7 @@ internal class LevelUpDialog: SlotMachinePlane,ModalButtonContainer {
 	/// Lists up to three reward rows for the current rank, skipping any that do not apply, then
 	/// adds the continue button and starts the drop-in.
 	/// </summary>
-	public LevelUpDialog (GameObject parent, string dialogName,string text,Vector2 anchorlocationParent,Vector2 anchorLocationInButton,Vector2 dimenstions,Vector3 boundBox,SlotMachineButton.ClickHandler onContinue) : base (parent, dialogName,bGimage, anchorlocationParent,anchorLocationInButton, dimenstions, boundBox) {
+	public LevelUpDialog (GameObject parent, string dialogName,string dialogText,Vector2 anchorlocationParent,Vector2 anchorLocationInButton,Vector2 dimenstions,Vector3 boundBox,SlotMachineButton.ClickHandler onContinue) : base (parent, dialogName,bGimage, anchorlocationParent,anchorLocationInButton, dimenstions, boundBox) {
 		PLayer b=PLayer.Instance;
 		SlotMachineText lvlup=new SlotMachineText(holderGO,"LevelUp",new Vector2(0,0.6f),new Vector2(0,0),new Vector2(0.7f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_ExtraBold,1);
 		lvlup.Text="Level Up!";

@@ -131,7 +131,7 @@ public class MainMenuController : MonoBehaviour
 			new Vector2(0,0), 
 			new Vector2(-0.285185185F,0.285185185F), 
 			zSmall, 
-			delegate(SlotMachineAnimatingButton thButton) {ChangeSound();});
+			delegate {ChangeSound();});
 		// Sound toggles at once on release, without waiting for the unpress animation.
 		sound.waitWIthActionForEndOfUnpressAnimation = false;
 		
@@ -154,7 +154,7 @@ public class MainMenuController : MonoBehaviour
 			new Vector2(0,0), 
 			new Vector2(-0.611111111F, 0.383333333F),
 			zSmallest, 
-			delegate(SlotMachineAnimatingButton thButton) {this.StartPlay();});
+			delegate {this.StartPlay();});
 		start.StartBreathAnimation();
 		// Play waits for the unpress animation to finish before StartPlay loads the next scene.
 		start.waitWIthActionForEndOfUnpressAnimation = true;
@@ -220,7 +220,7 @@ public class MainMenuController : MonoBehaviour
 		// is given for the other button.
 		slotMachineButtonsContainer.CreadeYesNoDialog (gameObject, "ResetPlaeryYesNo", "Reset All Player data?\nReally?", new Vector2 (-0.6F, -0.3F), new Vector2 (0, 0), new Vector2 (0.6F, 0.7F),
 		                                               new Vector3(boundingBox.x, boundingBox.y, boundingBox.z - 0.2f), 
-		                                               delegate(SlotMachineAnimatingButton thButton) {
+		                                               delegate {
 					PLayer.Instance.ResetPlayer();
 					if (balanceSMText != null) {
 						balanceSMText.Text = "" + PLayer.Instance.GetGC() + "";

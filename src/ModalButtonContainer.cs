@@ -1,4 +1,4 @@
-using TouchCombined;
+using static TouchCombined;
 
 /// <summary>
 /// A modal button group that claims touches while shown.

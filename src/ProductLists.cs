@@ -74,13 +74,13 @@ using dallelia.social.spotnslot;
 					// upgrade, so a new upgrade kind lands here by default.
 					foreach (Upgrade u in PLayer.Instance.UpgradesManager.Upgrades)
 					{
-						if (u.UpgradeKind != Upgrade.UPGRADE_KIND.PROBABLITY && u.UpgradeKind!=Upgrade.UPGRADE_KIND.BONUS_FRUIT_WIN_RATIO_CHANGER) list.Add(CreateProductDetailsFromUpgrade(u));
+						if (u.UpgradeKind != Upgrade.UPGRADE_KIND.BONUS_FRUIT_PROB_CHANGER && u.UpgradeKind!=Upgrade.UPGRADE_KIND.BONUS_FRUIT_WIN_RATIO_CHANGER) list.Add(CreateProductDetailsFromUpgrade(u));
 					}
 					break;
 				case Shop3Controller.ShopState.Probs:
 					foreach (Upgrade u in PLayer.Instance.UpgradesManager.Upgrades)
 					{
-						if (u.UpgradeKind == Upgrade.UPGRADE_KIND.PROBABLITY) list.Add(CreateProductDetailsFromUpgrade(u));
+						if (u.UpgradeKind == Upgrade.UPGRADE_KIND.BONUS_FRUIT_PROB_CHANGER) list.Add(CreateProductDetailsFromUpgrade(u));
 					}
 					break;
 				case Shop3Controller.ShopState.WinRatios:

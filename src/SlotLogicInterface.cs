@@ -1,4 +1,4 @@
-using TouchCombined;
+using static TouchCombined;
 using UnityEngine;
 
 

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using DynamicText;
+using static DynamicText;
 
 public class StartScreenGameContoller : MonoBehaviour 
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DynamicText;
+using static DynamicText;
 
 /// <summary>
 /// Upgrade shop screen: a slot wheel on the left shows one section per upgrade, and the selected
@@ -79,7 +79,7 @@ public class UpgradeShopController : MonoBehaviour {
 		SlotMachinePlane upperBG = new SlotMachinePlane(gameObject,"UpperBG","upgrades/upperbar",new Vector2(0,1),new Vector2(0,1),new Vector2(2,0.3f),stripBoundingBox) ;
 		
 		
-		SlotMachineButton backButton = slotMachineButtonsContainer.newButton(gameObject,"BackButton","upgrades/back",new Vector2(-0.15f,-0.98f),new Vector2(0,-1),new Vector2(-0.27f,0.27f),
+		SlotMachineAnimatingButton backButton = slotMachineButtonsContainer.newButton(gameObject,"BackButton","upgrades/back",new Vector2(-0.15f,-0.98f),new Vector2(0,-1),new Vector2(-0.27f,0.27f),
 																							new Vector3(stripBoundingBox.x,stripBoundingBox.y,-0.5f),
 																							()=> { GoBack() ;}
 																							) ;

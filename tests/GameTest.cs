@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in and the game's singletons are process-wide: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: each test starts from a fresh engine, an empty data folder of its own and
+/// no game singletons, and drives scenes as the host does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataFolder = Path.Combine(Path.GetTempPath(), "slot-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Directory.CreateDirectory(dataFolder);
+		Engine.DataFolder = dataFolder;
+		ForgetSingletons();
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		try { Directory.Delete(dataFolder, true); } catch (IOException) { }
+	}
+
+	/// <summary>Clears every static field that holds an instance of its own class (PLayer.Instance and the like).</summary>
+	protected static void ForgetSingletons()
+	{
+		foreach (Type t in typeof(SlotMachine).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+	}
+
+	protected static void Load(string scene)
+	{
+		Engine.LoadScene(scene);
+		Engine.Step();
+	}
+
+	protected static Vector3 At(float x, float y) { return new Vector3(x * Screen.width, y * Screen.height, 0); }
+
+	protected static void Tap(float x, float y)
+	{
+		Input.SetMouse(At(x, y), true); Engine.Step();
+		Input.SetMouse(At(x, y), false); Engine.Step();
+	}
+
+	protected static void Drag(float x1, float y1, float x2, float y2)
+	{
+		Input.SetMouse(At(x1, y1), true); Engine.Step();
+		for (int i = 1; i <= 10; i++)
+		{
+			Input.SetMouse(At(x1 + (x2 - x1) * i / 10, y1 + (y2 - y1) * i / 10), true);
+			Engine.Step();
+		}
+		Input.SetMouse(At(x2, y2), false); Engine.Step();
+	}
+
+	/// <summary>The host's screen listing joined into one string, for Contains checks.</summary>
+	protected static string ScreenText() { return string.Join("\n", ScreenListing.Lines()); }
+}
