@@ -139,7 +139,16 @@ public class AudioManager
             case Sounds.error:
                 clip = errorClip;
                 break;
-            // Any sound without its own case returns here and plays nothing.
+            case Sounds.bonusOver:
+                clip = bounsOverkClip;
+                break;
+            case Sounds.coinPurchase:
+                clip = coinPurchaseClip;
+                break;
+            case Sounds.upgrade:
+                clip = upgradePurchasClip;
+                break;
+            // Every sound has its own case; only a value outside the enum returns here and plays nothing.
             default:
                 return;
         }
