@@ -1366,6 +1366,7 @@ BonusMachineController bonusMachineController;
 	
 	public void OnDestroy () {
 		SlotMachinePLayerPrefs.Save ();
+		PLayer.Instance.SendDataToNet ();
 		base.OnDestroy ();
 		Destroy (secondaryPanel);
 		Destroy (bmscGO);
