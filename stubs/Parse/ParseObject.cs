@@ -127,18 +127,18 @@ namespace Parse
 		{
 			List<KeyValuePair<ParseObject, JsonObject>> records = new List<KeyValuePair<ParseObject, JsonObject>>();
 			lock (gate) Collect(this, records);
-			return Enqueue<object>(() => {
-				foreach (KeyValuePair<ParseObject, JsonObject> r in records) r.Key.Write(r.Value);
+			return Enqueue<object>(root => {
+				foreach (KeyValuePair<ParseObject, JsonObject> r in records) r.Key.Write(root, r.Value);
 				return null;
 			});
 		}
 
 		/// <summary>Saves at once, on the calling thread (the queue's own work uses it).</summary>
-		internal void SaveNow()
+		internal void SaveNow(string root)
 		{
 			List<KeyValuePair<ParseObject, JsonObject>> records = new List<KeyValuePair<ParseObject, JsonObject>>();
 			lock (gate) Collect(this, records);
-			foreach (KeyValuePair<ParseObject, JsonObject> r in records) r.Key.Write(r.Value);
+			foreach (KeyValuePair<ParseObject, JsonObject> r in records) r.Key.Write(root, r.Value);
 		}
 
 		static void Collect(ParseObject obj, List<KeyValuePair<ParseObject, JsonObject>> records)
@@ -210,30 +210,31 @@ namespace Parse
 			}
 		}
 
-		internal static string Folder(string className)
+		internal static string Folder(string root, string className)
 		{
-			return Path.Combine(UnityEngine.Engine.DataFolder, "Parse", className);
+			return Path.Combine(root, "Parse", className);
 		}
 
-		string FilePath()
+		string FilePath(string root)
 		{
-			return Path.Combine(Folder(ClassName), ObjectId + ".json");
+			return Path.Combine(Folder(root, ClassName), ObjectId + ".json");
 		}
 
-		void Write(JsonObject json)
+		void Write(string root, JsonObject json)
 		{
-			JsonObject stored = File.Exists(FilePath()) ? (JsonObject)JsonNode.Parse(File.ReadAllText(FilePath())) : new JsonObject();
+			string path = FilePath(root);
+			JsonObject stored = File.Exists(path) ? (JsonObject)JsonNode.Parse(File.ReadAllText(path)) : new JsonObject();
 			foreach (KeyValuePair<string, JsonNode> f in json) stored[f.Key] = f.Value == null ? null : f.Value.DeepClone();
-			Directory.CreateDirectory(Folder(ClassName));
-			File.WriteAllText(FilePath(), stored.ToJsonString());
+			Directory.CreateDirectory(Folder(root, ClassName));
+			File.WriteAllText(path, stored.ToJsonString());
 		}
 
 		/// <summary>Replaces the fields with the stored ones; throws when nothing is stored under the id.</summary>
-		internal void Read()
+		internal void Read(string root)
 		{
-			if (ObjectId == null || !File.Exists(FilePath()))
+			if (ObjectId == null || !File.Exists(FilePath(root)))
 				throw new InvalidOperationException("Object not found: " + ClassName + " " + ObjectId);
-			JsonObject stored = (JsonObject)JsonNode.Parse(File.ReadAllText(FilePath()));
+			JsonObject stored = (JsonObject)JsonNode.Parse(File.ReadAllText(FilePath(root)));
 			lock (fields)
 			{
 				fields.Clear();
@@ -241,11 +242,13 @@ namespace Parse
 			}
 		}
 
-		internal static Task<T> Enqueue<T>(Func<T> work)
+		/// <summary>The work gets the data folder of the moment it was queued.</summary>
+		internal static Task<T> Enqueue<T>(Func<string, T> work)
 		{
+			string root = UnityEngine.Engine.DataFolder;
 			lock (gate)
 			{
-				Task<T> task = queue.ContinueWith(previous => work(), TaskScheduler.Default);
+				Task<T> task = queue.ContinueWith(previous => work(root), TaskScheduler.Default);
 				queue = task;
 				return task;
 			}
@@ -261,7 +264,7 @@ namespace Parse
 	{
 		public static Task<T> FetchAsync<T>(this T obj) where T : ParseObject
 		{
-			return ParseObject.Enqueue(() => { obj.Read(); return obj; });
+			return ParseObject.Enqueue(root => { obj.Read(root); return obj; });
 		}
 	}
 

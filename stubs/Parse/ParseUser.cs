@@ -27,9 +27,9 @@ namespace Parse
 		/// <summary>Faults when a user of that name is stored already.</summary>
 		public Task SignUpAsync()
 		{
-			return Enqueue<object>(() => {
-				if (Find(Username) != null) throw new InvalidOperationException("Username " + Username + " already taken");
-				SaveNow();
+			return Enqueue<object>(root => {
+				if (Find(root, Username) != null) throw new InvalidOperationException("Username " + Username + " already taken");
+				SaveNow(root);
 				CurrentUser = this;
 				return null;
 			});
@@ -38,21 +38,21 @@ namespace Parse
 		/// <summary>Faults when no stored user has that name and password.</summary>
 		public static Task<ParseUser> LogInAsync(string username, string password)
 		{
-			return Enqueue(() => {
-				ParseUser user = Find(username);
+			return Enqueue(root => {
+				ParseUser user = Find(root, username);
 				if (user == null || user.GetProperty<string>("password") != password) throw new InvalidOperationException("Invalid login parameters");
 				CurrentUser = user;
 				return user;
 			});
 		}
 
-		static ParseUser Find(string username)
+		static ParseUser Find(string root, string username)
 		{
-			if (!Directory.Exists(Folder("_User"))) return null;
-			foreach (string file in Directory.GetFiles(Folder("_User"), "*.json"))
+			if (!Directory.Exists(Folder(root, "_User"))) return null;
+			foreach (string file in Directory.GetFiles(Folder(root, "_User"), "*.json"))
 			{
 				ParseUser user = CreateWithoutData<ParseUser>(Path.GetFileNameWithoutExtension(file));
-				user.Read();
+				user.Read(root);
 				if (user.Username == username) return user;
 			}
 			return null;
