@@ -159,23 +159,18 @@ namespace UnityEngine
 				if (!s.playing || destroyed) continue;
 				WrapMode mode = s.clip.wrapMode != 0 ? s.clip.wrapMode : _wrapMode;
 				float len = s.clip.Length, from = s.time, to = from + dt * s.speed;
-				bool first = s.fresh, stop = false;
+				bool first = s.fresh && s.speed > 0f, stop = false, wrapped = mode == WrapMode.Loop && len > 0f && (to > len || to < 0f);
 				s.fresh = false;
-				if (mode == WrapMode.Loop && len > 0f && (to > len || to < 0f))
-				{
-					if (to > len) { Events(s, from, len, first); to -= len * (float)Math.Floor(to / len); Events(s, 0f, to, true); }
-					else { Events(s, from, 0f, first); to += len * (float)Math.Ceiling(-to / len); Events(s, len, to, true); }
-				}
-				else
-				{
-					if (to >= len && s.speed > 0f) { to = len; stop = true; }
-					else if (to <= 0f && s.speed < 0f) { to = 0f; stop = true; }
-					Events(s, from, to, first);
-				}
-				if (!s.playing) continue;
+				if (wrapped) to = to > len ? to - len * (float)Math.Floor(to / len) : to + len * (float)Math.Ceiling(-to / len);
+				else if (to >= len && s.speed > 0f) { to = len; stop = true; }
+				else if (to <= 0f && s.speed < 0f) { to = 0f; stop = true; }
 				s.time = to;
 				Sample(s.clip, to);
-				if (stop && mode != WrapMode.Loop) { s.playing = false; s.time = 0f; }
+				// Events after the pose, so a receiver sees where the clip got to.
+				if (!wrapped) Events(s, from, to, first);
+				else if (s.speed > 0f) { Events(s, from, len, first); Events(s, 0f, to, true); }
+				else { Events(s, from, 0f, first); Events(s, len, to, true); }
+				if (stop && s.playing && s.time == to) { s.playing = false; s.time = 0f; }
 			}
 		}
 

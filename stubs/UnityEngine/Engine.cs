@@ -16,6 +16,7 @@ namespace UnityEngine
 		static string pendingLoad, dataFolder, resourcesFolder;
 		static bool quitPending;
 		static double clock;
+		internal static int frame;
 		static GameObject mouseTarget;
 
 		public static float FrameTime = 1f / 30f;
@@ -82,7 +83,7 @@ namespace UnityEngine
 			Call(live, "Update");
 			foreach (MonoBehaviour mb in live)
 				if (Alive(mb) && mb.coroutines != null)
-					foreach (Coroutine c in mb.coroutines.ToArray()) { c.Resume(); if (c.done) mb.coroutines.Remove(c); }
+					foreach (Coroutine c in mb.coroutines.ToArray()) { if (c.frame != frame) c.Resume(); if (c.done) mb.coroutines.Remove(c); }
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray()) if (c is Animation && !c.destroyed) ((Animation)c).Tick(FrameTime);
@@ -92,6 +93,7 @@ namespace UnityEngine
 			GUI.EndFrame();
 			EndOfFrame();
 			clock += FrameTime;
+			frame++;
 			Time.time = (float)clock;
 		}
 

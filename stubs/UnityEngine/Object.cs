@@ -106,12 +106,14 @@ namespace UnityEngine
 		float waitUntil = -1f;
 		Coroutine waitFor;
 		internal bool done;
+		internal int frame = -1;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; if (routine != null) stack.Push(routine); else done = true; }
 
 		// Runs the routine until its next yield; returns whether it finished.
 		internal void Resume()
 		{
+			frame = Engine.frame;
 			while (!done)
 			{
 				if (waitFor != null && !waitFor.done) return;
