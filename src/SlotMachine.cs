@@ -425,6 +425,7 @@ BonusMachineController bonusMachineController;
 	}
 	
 	public void ShowRankScreen() {
+		slotMachineButtonsContainer.CreadeContinueDialog (gameObject, "Rank", "Level " + player.GetRank () + "\nXP " + player.GetXP (), new Vector2 (0, 0), new Vector2 (0, 0), new Vector2 (1f, 1f), new Vector3 (slotMachineBoundingBox.x, slotMachineBoundingBox.y, -0.7f), () => {emptyVoidFunc ();});
 	}
 	
 	public void StartShop(bool onlyMoney) {
