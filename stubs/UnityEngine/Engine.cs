@@ -33,10 +33,11 @@ namespace UnityEngine
 			get { return resourcesFolder ?? (resourcesFolder = FindResources()); }
 			set { resourcesFolder = value; Resources.cache.Clear(); }
 		}
-		static string FindResources()
+		// Also from where this file was built, for builds kept outside the tree.
+		static string FindResources([CallerFilePath] string source = "")
 		{
-			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), Path.GetDirectoryName(source) })
+				for (DirectoryInfo d = string.IsNullOrEmpty(start) ? null : new DirectoryInfo(start); d != null; d = d.Parent)
 					if (Directory.Exists(Path.Combine(d.FullName, "Resources")) && Directory.Exists(Path.Combine(d.FullName, "src")))
 						return Path.Combine(d.FullName, "Resources");
 			return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
