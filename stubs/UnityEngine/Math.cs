@@ -29,7 +29,7 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		internal static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
 		// As Unity: rotates around z, then x, then y.
@@ -87,10 +87,10 @@ namespace UnityEngine
 	{
 		float _x, _y, _w, _h;
 		public Rect(float x, float y, float width, float height) { _x = x; _y = y; _w = width; _h = height; }
-		public float x { get { return _x; } set { _x = value; } }
-		public float y { get { return _y; } set { _y = value; } }
-		public float width { get { return _w; } set { _w = value; } }
-		public float height { get { return _h; } set { _h = value; } }
+		public float x { get { return _x; } }
+		public float y { get { return _y; } }
+		public float width { get { return _w; } }
+		public float height { get { return _h; } }
 		public float xMin { get { return _x; } }
 		public float xMax { get { return _x + _w; } }
 		public float yMin { get { return _y; } }
