@@ -1069,6 +1069,7 @@ BonusMachineController bonusMachineController;
 			AudioManager.Instance.Play(AudioManager.Sounds.ledFive);
 			TryAndEmptyBucket();
 			CoinGenerator.GenerateCoinWithAnimAndValue(Leds[rem-1].holderGO.transform.position, balancLocation, 0, 2, 1,1f, this);
+			player.AddGoldCoins(1);
 			player.Statistics.sessionData.totalbucketGcReleased ++;
 			if(slotMachineLogic.GetBetValue() >= 15){
 				CoinGenerator.GenerateCoinWithAnimAndValue(Leds[rem-1].holderGO.transform.position, balancLocation, 0, 2, 1,1f, bucketOfGold);
