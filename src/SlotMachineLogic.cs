@@ -205,8 +205,9 @@ public class SlotMachineLogic : SlotLogicBase
 		int[] line;
 		switch (state) {
 		case OnBoardingManager.STATE_PROGRESS.CHOOSE_FIRST_LINE:
+			// Oranges, which onboarding took off the wheels for this roll, so the line stands alone.
 			rows = new int[] {1,1,1,1,1};
-			line = new int[] {fruit,fruit,fruit,fruit,fruit};
+			line = new int[] {3,3,3,3,3};
 			break;
 		case OnBoardingManager.STATE_PROGRESS.CHOOSE_SECOND_LINE:
 			rows = new int[] {1,1,1,1,1};

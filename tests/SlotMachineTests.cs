@@ -336,15 +336,13 @@ public class SlotMachineTests : GameTest
 	}
 
 	[Fact]
-	public void TheFirstOnboardingRollRigsFiveEqualFruitsOnTheMiddleRowAndOnlyItCanBeTouched()
+	public void TheFirstOnboardingRollRigsFiveOrangesOnTheMiddleRowAndOnlyItCanBeTouched()
 	{
 		Logic logic = new Logic();
 		logic.setTouchConstratins(new Vector3(0, 0, 0), new Vector3(500, 300, 0));
 		logic.StartNewRoll();
 		logic.OnBoardingHandler(OnBoardingManager.STATE_PROGRESS.CHOOSE_FIRST_LINE);
-		int fruit = logic.Front(0, 1);
-		Assert.NotEqual(J, fruit);
-		for (int w = 0; w < 5; w++) Assert.Equal(fruit, logic.getSymbolsForWheel(w)[(1 + logic.wheelLocations[w]) % 20]);
+		for (int w = 0; w < 5; w++) Assert.Equal(ORANGE, logic.getSymbolsForWheel(w)[(1 + logic.wheelLocations[w]) % 20]);
 		WinData best = logic.Best();
 		Assert.Equal(new[] { 1, 1, 1, 1, 1 }, logic.Rows(best));
 		Assert.Equal(5, best.seriesLength);
