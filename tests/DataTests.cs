@@ -12,12 +12,18 @@ using Xunit;
 /// signing in and loading. The data layer answers off the main thread, so the tests wait in real
 /// time for it.
 /// </summary>
-public class DataTests : GameTest
+public class DataTests : GameTest, IDisposable
 {
 	public DataTests()
 	{
 		ParseClassInitializer.LoggedIn = false;
 		Analytics.gua.hits.Clear();
+	}
+
+	public new void Dispose()
+	{
+		ParseClassInitializer.LoggedIn = false;
+		base.Dispose();
 	}
 
 	static void WaitFor(Func<bool> condition)
