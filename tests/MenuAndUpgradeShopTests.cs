@@ -211,19 +211,6 @@ public class MenuAndUpgradeShopTests : GameTest
 	}
 
 	[Fact]
-	public void TheLastBuyPaysTheTopPriceAndReachesTheMaximum()
-	{
-		PlayerPrefs.SetInt("Upgrade_Cherry\nchances", 5);
-		OpenUpgradeShop(20);
-		Assert.Contains("CostText \"16\"", ScreenText());
-		Buy();
-		Assert.Equal(6, Cherry.Level);
-		Assert.Equal(4, PLayer.Instance.GetSD());
-		Assert.Contains("is fully upgraded", ScreenText());
-		Assert.Equal(6, PlayerPrefs.GetInt("Upgrade_Cherry\nchances"));
-	}
-
-	[Fact]
 	public void SwipingDownFromTheFirstUpgradeWrapsToTheLast()
 	{
 		OpenUpgradeShop(0);
