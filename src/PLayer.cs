@@ -65,6 +65,8 @@ public class PLayer
     private int SlotDpllars;
     private int xp;
     private int rank;
+    // What the last AdvanceRank granted, which the level-up coins released on screen add up to.
+    public int coinsForLastRank;
     private int maxBet;
     private int totalRollsPlayed;
     private int onBoardingRollCounter;
@@ -391,7 +393,7 @@ public class PLayer
 	    // Coins are granted before anything else, and the amount depends on the balance at this
 	    // moment. maxBet is set on the field below, so it reaches prefs only through the WriteData
 	    // call in CalcAddedXP.
-	    AddGoldCoins(coinsForRank(rank));
+	    AddGoldCoins(coinsForLastRank = coinsForRank(rank));
         addSlotDollars(SlotDollarsForRank(rank));
         
         int maxBetFoRank=openMaxbetForRank(rank);

@@ -991,7 +991,7 @@ BonusMachineController bonusMachineController;
 	}
 
 	public void ReleaseCoinsFromLevelUp(GameObject source) {
-		int manyCoinsForRank = player.coinsForRank(player.GetRank());
+		int manyCoinsForRank = player.coinsForLastRank;
 		// Guarded because manyCoins is the divisor below; a zero reward would divide by zero.
 		if (manyCoinsForRank > 0) {
 			int manyCoins = Math.Min(manyCoinsForRank, MAX_NUMBER_OF_SIMULTANEOUS_COINS);

@@ -153,7 +153,8 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job9_LevelUpOpensTheDialogReleasesCoinsAndTheLevelButtonShowsIt()
 	{
-		SlotMachine machine = Open(("XPCount", 95));
+		// Rich enough that the reward is a tenth of the balance, which the coins on screen must match.
+		SlotMachine machine = Open(("XPCount", 95), ("GCCount", 2000));
 		SpinAndStop();
 		Drag(0.1f, 0.5f, 0.9f, 0.5f);
 		int win = Chosen(machine).totalWin;
@@ -161,7 +162,8 @@ public class SlotMachineTests : GameTest
 		string screen = ScreenText();
 		Assert.Contains("\"Level Up!\"", screen);
 		Assert.Contains("LevelTextText \"2\"", screen);
-		Assert.Equal(195 + win + 50, PLayer.Instance.GetGC());
+		Assert.Equal(1995 + win + (int)((1995 + win) * 0.1f), PLayer.Instance.GetGC());
+		Assert.Equal(SlotMachinceSkeleton.SlotMachineState.BETWEEN_RUNS, machine.machineState);
 		Assert.Contains("BalanceTextText \"" + PLayer.Instance.GetGC() + "\"", screen);
 		Tap(0.642f, 0.358f);
 		Engine.Run(1);
