@@ -21,6 +21,11 @@ namespace dallelia.social
 		public static IList<ParseObject> sessions;
 
 		private static SpotDLI spotDLI;
+		/// <summary>
+		/// The loading of the initializer that exists now; a loading whose initializer is gone stops
+		/// at its next step.
+		/// </summary>
+		private static Loader loading;
 
 		void Awake()
 		{
@@ -35,32 +40,40 @@ namespace dallelia.social
 			myPublicData = null;
 			sessions = null;
 			spotDLI = new SpotDLI();
-			SignIn(Environment.MachineName);
+			loading = new Loader();
+			SignIn(Environment.MachineName, loading);
+		}
+
+		void OnDestroy()
+		{
+			loading = null;
 		}
 
 		/// <summary>
 		/// The user is named after the device, with the same word as its password.
 		/// </summary>
-		void SignIn(string deviceName)
+		void SignIn(string deviceName, Loader loader)
 		{
 			ParseUser.LogInAsync(deviceName, deviceName).ContinueWith(login => {
+				if (loader != loading) return;
 				if (!login.IsFaulted && !login.IsCanceled)
 				{
 					Debug.Log("ParseClassInitializer: logged in as " + deviceName);
-					spotDLI.GetSpotNSlotPrivateData(new Loader());
+					spotDLI.GetSpotNSlotPrivateData(loader);
 					return;
 				}
 				ParseUser user = new ParseUser();
 				user.Username = deviceName;
 				user.Password = deviceName;
 				user.SignUpAsync().ContinueWith(signUp => {
+					if (loader != loading) return;
 					if (signUp.IsFaulted || signUp.IsCanceled)
 					{
 						Debug.Log("ParseClassInitializer: sign up failed " + signUp.Exception);
 						return;
 					}
 					Debug.Log("ParseClassInitializer: signed up as " + deviceName);
-					spotDLI.GetSpotNSlotPrivateData(new Loader());
+					spotDLI.GetSpotNSlotPrivateData(loader);
 				});
 			});
 		}
@@ -72,18 +85,21 @@ namespace dallelia.social
 		{
 			public override void OnGetSpotNSlotPrivateUserData(SpotNSlotPrivateUserData mydata, DLIResult result)
 			{
+				if (this != loading) return;
 				myPrivateData = mydata;
 				spotDLI.GetSpotNSlotPublicData(this);
 			}
 
 			public override void OnGetMySpotNSlotPublicUserData(SpotNSlotPublicUserData myPublicUserData, DLIResult result)
 			{
+				if (this != loading) return;
 				myPublicData = myPublicUserData;
 				spotDLI.GetSpotNSlotSessionList(this);
 			}
 
 			public override void OnGetSpotNSlotSessoinList(IList<ParseObject> sessionList, DLIResult result)
 			{
+				if (this != loading) return;
 				sessions = sessionList;
 				LoggedIn = result.code == DLIResult.resultCode.Sucess;
 				Debug.Log("ParseClassInitializer: logged in " + LoggedIn + ", sessions " + (sessions != null ? sessions.Count : 0)
