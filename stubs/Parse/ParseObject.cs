@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
@@ -35,12 +34,22 @@ namespace Parse
 
 		readonly Dictionary<string, object> fields = new Dictionary<string, object>();
 
+		/// <summary>Saves still queued when the program ends are written before it goes.</summary>
+		static ParseObject()
+		{
+			AppDomain.CurrentDomain.ProcessExit += delegate {
+				Task last;
+				lock (gate) last = queue;
+				try { last.Wait(5000); } catch (AggregateException) { }
+			};
+		}
+
 		public string ClassName { get; private set; }
 		public string ObjectId { get; internal set; }
 
 		public ParseObject() : this(null) { }
 
-		public ParseObject(string className)
+		internal ParseObject(string className)
 		{
 			ParseClassNameAttribute a = (ParseClassNameAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ParseClassNameAttribute));
 			ClassName = className ?? (a != null ? a.ClassName : GetType().Name);
@@ -276,13 +285,12 @@ namespace Parse
 		}
 	}
 
+	/// <summary>There is no server to reach: initializing only says so.</summary>
 	public static class ParseClient
 	{
-		public static string ApplicationId { get; private set; }
-
 		public static void Initialize(string applicationId, string dotnetKey)
 		{
-			ApplicationId = applicationId;
+			UnityEngine.Debug.Log("Parse: client initialized for " + applicationId + ", objects kept under " + UnityEngine.Engine.DataFolder);
 		}
 	}
 }
