@@ -77,9 +77,9 @@ public class BonusSlotMachine : SlotMachinceSkeleton
 		bestLineDrawer.clearLine ();
 		for (int i = 0; i < numberOfWheels; i++) {
 			wheels[i].PaintSymbols ();
-			wheels[i].StartSpin (slotLogic.wheelLocations[i], wheelTimes[i], 1);
 		}
-		slotMachineState = SlotMachineState.SPINNING;
+		// The spin starts on the next Update: wheels built just now get their Start first.
+		slotMachineState = SlotMachineState.JUST_LOADED;
 		fatherSlot.ReachedBonusSLot ();
 	}
 
@@ -103,6 +103,12 @@ public class BonusSlotMachine : SlotMachinceSkeleton
 	public void Update () {
 		getTouches ();
 		switch (slotMachineState) {
+		case SlotMachineState.JUST_LOADED:
+			for (int i = 0; i < numberOfWheels; i++) {
+				wheels[i].StartSpin (slotLogic.wheelLocations[i], wheelTimes[i], 1);
+			}
+			slotMachineState = SlotMachineState.SPINNING;
+			break;
 		case SlotMachineState.SPINNING:
 			bool allStopped = true;
 			for (int i = 0; i < numberOfWheels; i++) {
