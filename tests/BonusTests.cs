@@ -13,27 +13,8 @@ public class BonusTests : GameTest
 	// wheels and rows, the bonus button and the three bonus slots.
 	static readonly float[] BonusWheelX = { 0.924f, 0.946f, 0.968f };
 	static readonly float[] BonusRowY = { 0.287f, 0.267f, 0.247f };
-	static readonly float[] WheelX = { 0.164f, 0.332f, 0.5f, 0.668f, 0.836f };
-	static readonly float[] RowY = { 0.7f, 0.5f, 0.3f };
 	static readonly float[] SlotY = { 0.75f, 0.575f, 0.4f };
 	const float BonusX = 0.948f, BonusY = 0.253f, SlotX = 0.951f;
-
-	/// <summary>Past onboarding with 200 coins unless the prefs say otherwise, the machine opened and settled.</summary>
-	static SlotMachine Open(params (string key, int value)[] prefs)
-	{
-		foreach (string key in new[] { "TotalRollsPlayed", "OnBoardingRollCounter" }) if (!PlayerPrefs.HasKey(key)) PlayerPrefs.SetInt(key, 30);
-		if (!PlayerPrefs.HasKey("GCCount")) PlayerPrefs.SetInt("GCCount", 200);
-		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-		Load("SlotMachine");
-		Engine.Run(0.5f);
-		return GameObject.Find("SlotMachine").GetComponent<SlotMachine>();
-	}
-
-	static void SpinAndStop()
-	{
-		Tap(0.5f, 0.114f);
-		Engine.Run(5);
-	}
 
 	/// <summary>Taps the bonus button and lets the bonus machine's wheels stop.</summary>
 	static SlotLogicBase OpenBonusMachine(SlotMachine machine)
@@ -60,14 +41,6 @@ public class BonusTests : GameTest
 		machine.machineLogic.EvaluateBounses();
 		machine.ShowBonuses();
 		Engine.Run(0.5f);
-	}
-
-	/// <summary>Taps the cells of the line the machine itself scores best.</summary>
-	static void MarkBestLine(SlotMachine machine)
-	{
-		WinData best = new WinData(5);
-		machine.machineLogic.GetBestWinData(ref best);
-		for (int w = 0; w < 5; w++) Tap(WheelX[w], RowY[best.pressedWheelData.getPreseedInWheel(w)]);
 	}
 
 	/// <summary>Lets the round's coins land and closes a level up dialog.</summary>
@@ -97,7 +70,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void Job11_TheBonusMachineMakesTheMarkedBonusesActiveAndCloses()
 	{
-		SlotMachine machine = Open(("BonusnumberOfSimulatneousBonusesPossible", 2));
+		SlotMachine machine = OpenMachine(("BonusnumberOfSimulatneousBonusesPossible", 2));
 		Assert.Contains("BonusButtonText \"Play\"", ScreenText());
 		SlotLogicBase logic = OpenBonusMachine(machine);
 		Assert.Equal(SlotMachinceSkeleton.SlotMachineState.BONUS_SLOT, machine.machineState);
@@ -119,7 +92,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void Job12_ClickableBonusesStopTimeShowTheBestLineAndSpinAgain()
 	{
-		SlotMachine machine = Open(("Upgrade_Stop time", 1), ("Upgrade_Spin again", 1), ("Upgrade_Show best line", 1), ("BonusnumberOfSimulatneousBonusesPossible", 3));
+		SlotMachine machine = OpenMachine(("Upgrade_Stop time", 1), ("Upgrade_Spin again", 1), ("Upgrade_Show best line", 1), ("BonusnumberOfSimulatneousBonusesPossible", 3));
 		Activate(machine, Bonus.BONUS_KIND.STOP_TIME, Bonus.BONUS_KIND.BEST_LNE_IF_THREE, Bonus.BONUS_KIND.RE_ROLL);
 		string screen = ScreenText();
 		Assert.Contains("bonusframe1Plane graphics/bonus frames/pressable-frame", screen);
@@ -170,7 +143,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void TheBonusLogicHasOneSymbolPerPotentialBonusWithItsProbAsOdds()
 	{
-		Open(("Upgrade_Stop time", 1));
+		OpenMachine(("Upgrade_Stop time", 1));
 		List<Bonus> potential = PLayer.Instance.BonusManager.getPotenialBonusesFor();
 		potential[0].Prob = 0;
 		BonusSlotLogic logic = new BonusSlotLogic(3, 20, 3);
@@ -184,7 +157,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void TimeRunningOutOnTheBonusMachineCompletesTheLineAndOneSlotTakesTheFirstWheelsBonus()
 	{
-		SlotMachine machine = Open();
+		SlotMachine machine = OpenMachine();
 		SlotLogicBase logic = OpenBonusMachine(machine);
 		Tap(BonusWheelX[0], BonusRowY[0]);
 		Engine.Run(6);
@@ -197,7 +170,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void TheBonusMachineOffersUpgradesBoughtSinceTheGameStartedOnItsWheels()
 	{
-		SlotMachine machine = Open();
+		SlotMachine machine = OpenMachine();
 		Upgrade stopTime = PLayer.Instance.UpgradesManager.Upgrades.Find(u => u.UpgradeKind == Upgrade.UPGRADE_KIND.BONUS_STOP_TIME);
 		PLayer.Instance.UpgradesManager.BuyUpgrade(stopTime, true);
 		OpenBonusMachine(machine);
@@ -216,7 +189,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void ActiveBonusesLastTenRollsThenTheButtonSaysPlayAndTheyAreTakenOff()
 	{
-		SlotMachine machine = Open();
+		SlotMachine machine = OpenMachine();
 		Activate(machine, Bonus.BONUS_KIND.TIME_EXTENSION);
 		PLayer.Instance.BonusManager.SetLastRoll(22);
 		PlayRoll();
@@ -235,7 +208,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void BeforeRollElevenTheBonusButtonOpensNothing()
 	{
-		SlotMachine machine = Open(("OnBoardingRollCounter", 10));
+		SlotMachine machine = OpenMachine(("OnBoardingRollCounter", 10));
 		Assert.Contains("BonusButtonText \"Play\"", ScreenText());
 		Tap(BonusX, BonusY);
 		Engine.Run(1);
@@ -246,7 +219,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void AClickableBonusCountsOneClickARollAndIsSpentAtZero()
 	{
-		SlotMachine machine = Open(("Upgrade_Stop time", 2));
+		SlotMachine machine = OpenMachine(("Upgrade_Stop time", 2));
 		Activate(machine, Bonus.BONUS_KIND.STOP_TIME);
 		ClickAbleBonus stopTime = (ClickAbleBonus)PLayer.Instance.BonusManager.GetActiveBounsList()[0];
 		TapSlot(0);
@@ -272,7 +245,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void UnlockingBonusSlotsTakesSlotDollarsAndTheThirdCostsMore()
 	{
-		Open(("SDCount", 130));
+		OpenMachine(("SDCount", 130));
 		TapSlot(1);
 		Assert.Contains("\"Unlcok This Bonus for\\n25 Slot Dollars\"", ScreenText());
 		Tap(0.78f, 0.4f);
@@ -291,7 +264,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void TooFewSlotDollarsToUnlockOffersTheMoneyShop()
 	{
-		SlotMachine machine = Open(("SDCount", 10));
+		SlotMachine machine = OpenMachine(("SDCount", 10));
 		SpinAndStop();
 		TapSlot(1);
 		Assert.DoesNotContain("Unlcok", ScreenText());
@@ -312,7 +285,7 @@ public class BonusTests : GameTest
 	[Fact]
 	public void TheFirstRightLineShowsTheStrikeHintAndTheFirstWrongOneTheWinButtonHintUntilTheWinTable()
 	{
-		SlotMachine machine = Open(("OnBoardingRollCounter", 3), ("TotalRollsPlayed", 3));
+		SlotMachine machine = OpenMachine(("OnBoardingRollCounter", 3), ("TotalRollsPlayed", 3));
 		PlayRightRoll(machine);
 		Assert.Contains("Try to get five", ScreenText());
 		// A straight row that scores below the best line, checked while the finger is still down.

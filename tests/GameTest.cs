@@ -63,6 +63,36 @@ public abstract class GameTest : IDisposable
 		Input.SetMouse(At(x2, y2), false); Engine.Step();
 	}
 
+	// Where the five wheels and three front rows (top first) of the machine sit on the screen.
+	protected static readonly float[] WheelX = { 0.164f, 0.332f, 0.5f, 0.668f, 0.836f };
+	protected static readonly float[] RowY = { 0.7f, 0.5f, 0.3f };
+
+	/// <summary>Past onboarding with 200 coins unless the prefs say otherwise, the machine opened and settled.</summary>
+	protected static SlotMachine OpenMachine(params (string key, int value)[] prefs)
+	{
+		foreach (string key in new[] { "TotalRollsPlayed", "OnBoardingRollCounter" }) if (!PlayerPrefs.HasKey(key)) PlayerPrefs.SetInt(key, 30);
+		if (!PlayerPrefs.HasKey("GCCount")) PlayerPrefs.SetInt("GCCount", 200);
+		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
+		Load("SlotMachine");
+		Engine.Run(0.5f);
+		return GameObject.Find("SlotMachine").GetComponent<SlotMachine>();
+	}
+
+	protected static void SpinAndStop()
+	{
+		Tap(0.5f, 0.114f);
+		Engine.Run(5);
+	}
+
+	/// <summary>Taps the cells of the line the machine itself scores best.</summary>
+	protected static WinData MarkBestLine(SlotMachine machine)
+	{
+		WinData best = new WinData(5);
+		machine.machineLogic.GetBestWinData(ref best);
+		for (int w = 0; w < 5; w++) Tap(WheelX[w], RowY[best.pressedWheelData.getPreseedInWheel(w)]);
+		return best;
+	}
+
 	/// <summary>The host's screen listing joined into one string, for Contains checks.</summary>
 	protected static string ScreenText() { return string.Join("\n", ScreenListing.Lines()); }
 }

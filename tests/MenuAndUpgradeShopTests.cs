@@ -31,15 +31,6 @@ public class MenuAndUpgradeShopTests : GameTest
 
 	static Upgrade Cherry { get { return PLayer.Instance.UpgradesManager.Upgrades[0]; } }
 
-	static SlotMachine OpenMachine()
-	{
-		PlayerPrefs.SetInt("TotalRollsPlayed", 30);
-		PlayerPrefs.SetInt("OnBoardingRollCounter", 30);
-		Load("SlotMachine");
-		Engine.Run(0.5f);
-		return GameObject.Find("SlotMachine").GetComponent<SlotMachine>();
-	}
-
 	static MainMenuController OpenMenu()
 	{
 		Load("MainMenu");

@@ -7,36 +7,8 @@ using Xunit;
 /// </summary>
 public class SlotMachineTests : GameTest
 {
-	// Where the five wheels and three front rows (top first) sit on the screen, and the buttons.
-	static readonly float[] WheelX = { 0.164f, 0.332f, 0.5f, 0.668f, 0.836f };
-	static readonly float[] RowY = { 0.7f, 0.5f, 0.3f };
+	// Where the buttons sit on the screen.
 	const float SpinX = 0.5f, SpinY = 0.114f;
-
-	/// <summary>Past onboarding with 200 coins unless the prefs say otherwise, the machine opened and settled.</summary>
-	static SlotMachine Open(params (string key, int value)[] prefs)
-	{
-		foreach (string key in new[] { "TotalRollsPlayed", "OnBoardingRollCounter" }) if (!PlayerPrefs.HasKey(key)) PlayerPrefs.SetInt(key, 30);
-		if (!PlayerPrefs.HasKey("GCCount")) PlayerPrefs.SetInt("GCCount", 200);
-		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-		Load("SlotMachine");
-		Engine.Run(0.5f);
-		return GameObject.Find("SlotMachine").GetComponent<SlotMachine>();
-	}
-
-	static void SpinAndStop()
-	{
-		Tap(SpinX, SpinY);
-		Engine.Run(5);
-	}
-
-	/// <summary>Taps the cells of the line the machine itself scores best.</summary>
-	static WinData MarkBestLine(SlotMachine machine)
-	{
-		WinData best = new WinData(5);
-		machine.machineLogic.GetBestWinData(ref best);
-		for (int w = 0; w < 5; w++) Tap(WheelX[w], RowY[best.pressedWheelData.getPreseedInWheel(w)]);
-		return best;
-	}
 
 	static WinData Chosen(SlotMachine machine)
 	{
@@ -50,7 +22,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job3_SpinTakesTheBetAndStopsTheWheels()
 	{
-		SlotMachine machine = Open();
+		SlotMachine machine = OpenMachine();
 		Tap(SpinX, SpinY);
 		Assert.Equal(195, PLayer.Instance.GetGC());
 		Assert.Equal(SlotMachinceSkeleton.SlotMachineState.SPINNING, machine.machineState);
@@ -62,7 +34,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job4_DraggingALinePaysTheWinAndDrawsTheBestLine()
 	{
-		SlotMachine machine = Open();
+		SlotMachine machine = OpenMachine();
 		SpinAndStop();
 		Drag(0.1f, 0.5f, 0.9f, 0.5f);
 		WinData chosen = Chosen(machine);
@@ -81,7 +53,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job5_TimeRunningOutCompletesAndScoresTheLine()
 	{
-		SlotMachine machine = Open();
+		SlotMachine machine = OpenMachine();
 		SpinAndStop();
 		Tap(WheelX[0], RowY[0]);
 		Engine.Run(6);
@@ -94,7 +66,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job6_BetStepsStayWithinMinimumLimitAndBalance()
 	{
-		SlotMachine machine = Open(("maxBet", 15));
+		SlotMachine machine = OpenMachine(("maxBet", 15));
 		for (int i = 0; i < 3; i++) { Tap(0.278f, 0.073f); Engine.Run(0.5f); }
 		Assert.Equal(15, machine.machineLogic.GetBetValue());
 		Assert.Contains("betTextText \"15\"", ScreenText());
@@ -108,7 +80,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job7_WinTableShowsThePayoutsForTheBetAndCloses()
 	{
-		Open();
+		OpenMachine();
 		Tap(0.954f, 0.917f);
 		Engine.Run(0.2f);
 		string screen = ScreenText();
@@ -122,7 +94,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job8_StreakLightsLedsFillsTheBucketAndTheFifthEmptiesItAndPaysTheBigLed()
 	{
-		SlotMachine machine = Open(("conssecutiveCounterPrefsKey", 3), ("conssecutiveCounterPhasePrefsKey", 2), ("goldInBucket", 7), ("RankCount", 5), ("XPCount", 1500));
+		SlotMachine machine = OpenMachine(("conssecutiveCounterPrefsKey", 3), ("conssecutiveCounterPhasePrefsKey", 2), ("goldInBucket", 7), ("RankCount", 5), ("XPCount", 1500));
 		SpinAndStop();
 		MarkBestLine(machine);
 		Engine.Run(4);
@@ -136,7 +108,7 @@ public class SlotMachineTests : GameTest
 		Engine.Reset();
 		ForgetSingletons();
 		Engine.DataFolder = dataFolder;
-		machine = Open();
+		machine = OpenMachine();
 		Assert.Contains("BucketTextText \"8\"", ScreenText());
 		Assert.Equal(balance, PLayer.Instance.GetGC());
 
@@ -154,7 +126,7 @@ public class SlotMachineTests : GameTest
 	public void Job9_LevelUpOpensTheDialogReleasesCoinsAndTheLevelButtonShowsIt()
 	{
 		// Rich enough that the reward is a tenth of the balance, which the coins on screen must match.
-		SlotMachine machine = Open(("XPCount", 95), ("GCCount", 2000));
+		SlotMachine machine = OpenMachine(("XPCount", 95), ("GCCount", 2000));
 		SpinAndStop();
 		Drag(0.1f, 0.5f, 0.9f, 0.5f);
 		int win = Chosen(machine).totalWin;
@@ -176,7 +148,7 @@ public class SlotMachineTests : GameTest
 	[Fact]
 	public void Job10_TooLittleMoneyOffersTheMoneyShop()
 	{
-		SlotMachine machine = Open(("GCCount", 3));
+		SlotMachine machine = OpenMachine(("GCCount", 3));
 		Tap(SpinX, SpinY);
 		Assert.Equal(SlotMachinceSkeleton.SlotMachineState.NO_MONEY, machine.machineState);
 		Engine.Run(0.5f);
