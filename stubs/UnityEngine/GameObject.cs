@@ -143,6 +143,7 @@ namespace UnityEngine
 			set
 			{
 				if (value == _parent) return;
+				if (value == this) { Debug.Log("Transform '" + name + "' can't be its own parent; its parent stays"); return; }
 				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
 				if (_parent != null) _parent.children.Remove(this);
