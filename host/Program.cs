@@ -27,25 +27,35 @@ public static class Program
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	static Vector3 At(string x, string y) { return new Vector3(F(x) * Screen.width, F(y) * Screen.height, 0); }
+	public static Vector3 At(float x, float y) { return new Vector3(x * Screen.width, y * Screen.height, 0); }
+
+	public static void Tap(float x, float y)
+	{
+		Input.SetMouse(At(x, y), true); Engine.Step();
+		Input.SetMouse(At(x, y), false); Engine.Step();
+	}
+
+	// Pressed at the start, moved there in ten frames, released at the end.
+	public static void Drag(float x1, float y1, float x2, float y2)
+	{
+		Input.SetMouse(At(x1, y1), true); Engine.Step();
+		for (int i = 1; i <= 10; i++)
+		{
+			Input.SetMouse(At(x1 + (x2 - x1) * i / 10, y1 + (y2 - y1) * i / 10), true);
+			Engine.Step();
+		}
+		Input.SetMouse(At(x2, y2), false); Engine.Step();
+	}
 
 	static bool Run(string[] w)
 	{
 		switch (w[0])
 		{
 			case "tap":
-				Input.SetMouse(At(w[1], w[2]), true); Engine.Step();
-				Input.SetMouse(At(w[1], w[2]), false); Engine.Step();
+				Tap(F(w[1]), F(w[2]));
 				break;
 			case "drag":
-				Vector3 from = At(w[1], w[2]), to = At(w[3], w[4]);
-				Input.SetMouse(from, true); Engine.Step();
-				for (int i = 1; i <= 10; i++)
-				{
-					Input.SetMouse(new Vector3(from.x + (to.x - from.x) * i / 10, from.y + (to.y - from.y) * i / 10, 0), true);
-					Engine.Step();
-				}
-				Input.SetMouse(to, false); Engine.Step();
+				Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]));
 				break;
 			case "wait":
 				Engine.Run(F(w[1]));

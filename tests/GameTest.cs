@@ -44,24 +44,10 @@ public abstract class GameTest : IDisposable
 		Engine.Step();
 	}
 
-	protected static Vector3 At(float x, float y) { return new Vector3(x * Screen.width, y * Screen.height, 0); }
-
-	protected static void Tap(float x, float y)
-	{
-		Input.SetMouse(At(x, y), true); Engine.Step();
-		Input.SetMouse(At(x, y), false); Engine.Step();
-	}
-
-	protected static void Drag(float x1, float y1, float x2, float y2)
-	{
-		Input.SetMouse(At(x1, y1), true); Engine.Step();
-		for (int i = 1; i <= 10; i++)
-		{
-			Input.SetMouse(At(x1 + (x2 - x1) * i / 10, y1 + (y2 - y1) * i / 10), true);
-			Engine.Step();
-		}
-		Input.SetMouse(At(x2, y2), false); Engine.Step();
-	}
+	// Input as the host gives it.
+	protected static Vector3 At(float x, float y) { return Program.At(x, y); }
+	protected static void Tap(float x, float y) { Program.Tap(x, y); }
+	protected static void Drag(float x1, float y1, float x2, float y2) { Program.Drag(x1, y1, x2, y2); }
 
 	// Where the five wheels and three front rows (top first) of the machine sit on the screen.
 	protected static readonly float[] WheelX = { 0.164f, 0.332f, 0.5f, 0.668f, 0.836f };
