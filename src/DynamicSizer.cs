@@ -36,8 +36,8 @@ public class DynamicSizer : MonoBehaviour
     {
         // Depth is distance from the camera to this layer's z, assuming the camera looks along +Z
         // from negative z.
-        bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z - zLocation));
-        topRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, -Camera.main.transform.position.z - zLocation));
+        bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z + zLocation));
+        topRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, -Camera.main.transform.position.z + zLocation));
         layoutBox = new Vector3(topRight.x - bottomLeft.x, topRight.y - bottomLeft.y, zLocation);
     }
     virtual protected void locate()

@@ -84,14 +84,17 @@ public class FingerAlgo
 
 				Vector3 touchPos = touch.touchPos;
 
-				// Vertical movement since the last touch, in symbol heights; the first touch
-				// measures from the origin.
+				// Vertical movement since the last touch, in symbol heights; a new touch measures
+				// from where it went down.
+				if (touch.phase == TouchPhase.Began) {
+						lastTouchPos = touchPos;
+				}
 				Vector3 velocity = new Vector3 (0, (touchPos.y - lastTouchPos.y) / heightOfSYmbol, 0);
 				lastTouchPos = touchPos;
 
 			   // Leads the finger by half its movement so a dragging finger lands on the symbol it
 			   // is heading to.
-			   float fingerY = touchPos.y+((velocity.y)/2); 
+			   float fingerY = touchPos.y+((velocity.y * heightOfSYmbol)/2); 
 				int widthIndex = (int)((touchPos.x - spinnerWidthStart) / DistancetoNextWheel);
 				int heightIndex = (int)((fingerY - spinnerHeightStart) / heightOfSYmbol);
 

@@ -78,7 +78,7 @@ public class HorizontalSwipeLocator : HeightPreserverLocator {
             } else if (touches[i].phase == TouchPhase.Ended) {
                 inSwipe = false;
             } else if (inSwipe) { 
-                float deltaX = ((touches[0].touchPos.x - lastTouchForSweep.x) / Screen.width);
+                float deltaX = ((touches[i].touchPos.x - lastTouchForSweep.x) / Screen.width);
                 deltaX *= layoutBox.x;
                 Vector3 pos = gameObject.transform.position;
                 pos.x += deltaX;

@@ -292,10 +292,14 @@ public class OnBoardingFinger
 		float wholeTime = 1.8f;
 		float waitingTime = 0.8f;
 		buttonClip.name = "move";
+		// The clip moves the finger inside its holder, so the path is taken relative to where the
+		// holder was placed.
 		Vector3 aFromSpace = convertScreenToSpace (aFrom);
 		correctInSpace (ref aFromSpace);
+		aFromSpace -= fingerHolder.transform.localPosition;
 		Vector3 aToSpace = convertScreenToSpace (aTo);
 		correctInSpace(ref aToSpace);
+		aToSpace -= fingerHolder.transform.localPosition;
 		AnimationCurve curveX = new AnimationCurve (
 			new Keyframe (0.00f, aFromSpace.x),
 			new Keyframe (    wholeTime, aToSpace.x),
@@ -334,6 +338,7 @@ public class OnBoardingFinger
 		for (int i = 0; i < points.Length; ++i) {
 			places[i] = convertScreenToSpace (points[i]);
 			correctInSpace (ref places[i]);
+			places[i] -= fingerHolder.transform.localPosition;
 		}
 		AnimationCurve curveX = new AnimationCurve (
 			new Keyframe (0.00f,     places[0].x),
@@ -353,14 +358,15 @@ public class OnBoardingFinger
 		curveY.AddKey(wholeTime + waitingTime, places[places.Length-1].y);
 		
 		
-		buttonClip.SetCurve ("", typeof(Transform), "localPosition.x", curveX);
-		buttonClip.SetCurve ("", typeof(Transform), "localPosition.y", curveY);
 		buttonClip.wrapMode = WrapMode.Loop;
-		// Zero-weight tangent smoothing to round the corners between points.
+		// Zero-weight tangent smoothing to round the corners between points, before the clip
+		// takes its copy of the curves.
 		for(int i = 0; i < points.Length; ++i) {
 			curveX.SmoothTangents(i, 0.0f);
 			curveY.SmoothTangents(i, 0.0f);
 		}
+		buttonClip.SetCurve ("", typeof(Transform), "localPosition.x", curveX);
+		buttonClip.SetCurve ("", typeof(Transform), "localPosition.y", curveY);
 
 		finger.animation.AddClip (buttonClip, buttonClip.name);
 		

@@ -154,9 +154,10 @@ public class OnBoardingManager
             case 7:
             case 8:
             case 9:
-                // This clears every update during rolls 4 to 9. A first-time message only comes
-                // from the BETWEEN_RUNS block below.
-                stateProgression(STATE_PROGRESS.CLEAR);
+                // This clears every update during rolls 4 to 9, except a first-time message, which
+                // only comes from the BETWEEN_RUNS block below and stays until the next spin.
+                if (lastState != STATE_PROGRESS.RIGHT_FOR_THE_FIRST_TIME && lastState != STATE_PROGRESS.WRONG_FOR_THE_FIRST_TIME)
+                    stateProgression(STATE_PROGRESS.CLEAR);
                 if (slotMachineRef.machineState == SlotMachinceSkeleton.SlotMachineState.BETWEEN_RUNS)
                 {
 

@@ -26,7 +26,7 @@ public class PLayer
             if(timerSec - brdsec > (24*3600))
             {
                 SlotMachinePLayerPrefs.DeleteKey("bankRuptcyDatesec");
-                if(goldCoins < 5)
+                if(goldCoins <= 5)
                 {
                     //grant 100 coins
                     AddGoldCoins(100);
@@ -198,6 +198,7 @@ public class PLayer
         totalRollsPlayed=0;
         maxBet =10;
         onBoardingRollCounter =0;
+        lastBoughtInShopRollCounter =0;
         upgradesManager.Reset();
         bonusManager.Reset();
         SlotMachinePLayerPrefs.SetInt("lastLevelAdvanceShowed", 1);

@@ -60,9 +60,8 @@ public class RotateWheel : MonoBehaviour
         if (reanimate)
         {
             frontSymbolIndex = frontSymbolTargetIndex;
-            // Integer division: with 7 symbols the step is 51, not 51.43, so later symbols drift
-            // from their true angle.
-            frontSymbolAngle = 360 / numberOfSymbols * frontSymbolIndex;
+            // With 7 symbols the step is 51.43 degrees.
+            frontSymbolAngle = 360f / numberOfSymbols * frontSymbolIndex;
             a1 = Math.Abs(UnityEngine.Random.value * 0.01f + 0.08f);
             // Total degrees travelled: fastestSpeedTime at the fast rate plus the remaining time
             // at the slower rate. Example: animTime 3 gives (3 - 0.25 - 1.25) * 140 + 1.25 * 240 =

@@ -293,9 +293,14 @@ public class SecondaryPanel : MonoBehaviour
                         this.showingState = ShowingState.BEST;
                         this.winText.Text = "" + this.best.totalWin;
                         this.chosenLine.renderer.enabled = false;
-                        this.bestLine.renderer.enabled = true;
-                        // Unlike the CHOSEN branch, icons past best.seriesLength are not hidden
-                        // here, so icons left over from the chosen view stay visible.
+                        if (best.seriesLength >= 1)
+                        {
+                            this.bestLine.renderer.enabled = true;
+                        }
+                        for (int i = best.seriesLength; i < 5; i++)
+                        {
+                            picsRenderers[i].enabled = false;
+                        }
                         for (int i = 0; i < best.seriesLength; i++)
                         {
                             picsRenderers[i].sharedMaterial = SlotSymbolLoader.Instance.getMaterial(best.chosenSymbol, SlotSymbolLoader.MatKind.BACKGROUND);

@@ -150,7 +150,7 @@ public class SlotMachineAnimatingButton : SlotMachineButton {
                         // returns to normal size.
                         StartUnpressAnimation();
                     }
-                    else
+                    else if (this.clickAble != CLICKABLE.NOT_NOW)
                     {
                         onClick();
                     }
@@ -331,10 +331,9 @@ public class SlotMachineAnimatingButton : SlotMachineButton {
         // most.
         for (int ii = 0; ii < counts; ii++)
         {
-            // Times run to 1.05 * 99 / 100 of 3 seconds, about 3.12 s, so the last keys fall after
-            // the 3 s end key.
-            curveX.AddKey(duartion * ((float)ii * 1.05f / counts), proportion * (float)(holderGO.transform.localScale.x * (1 + 0.03 * System.Math.Sin(ii * 2 * System.Math.PI / (counts)))));
-            curveY.AddKey(duartion * ((float)ii * 1.05f / counts), proportion * (float)(holderGO.transform.localScale.y * (1 - 0.03 * System.Math.Sin(ii * 2 * System.Math.PI / (counts)))));
+            // Times run to 99 / 100 of 3 seconds, one sine period up to the 3 s end key.
+            curveX.AddKey(duartion * ((float)ii / counts), proportion * (float)(holderGO.transform.localScale.x * (1 + 0.03 * System.Math.Sin(ii * 2 * System.Math.PI / (counts)))));
+            curveY.AddKey(duartion * ((float)ii / counts), proportion * (float)(holderGO.transform.localScale.y * (1 - 0.03 * System.Math.Sin(ii * 2 * System.Math.PI / (counts)))));
            
             
         }

@@ -87,8 +87,8 @@ public class SlotMachineButtonsContainer
     public ModalButtonContainer CreadeContinueDialog(GameObject parent, string dialogName, string text, Vector2 anchorlocationParent, Vector2 anchorLocationInButton, Vector2 dimenstions, Vector3 boundBox, SlotMachineButton.ClickHandler onYes)
     {
         ModalButtonContainer dialog = new ContinueDialog(parent,  dialogName, text, anchorlocationParent, anchorLocationInButton,  dimenstions,  boundBox, onYes);
-        // Returns null if a dialog is already open; the new dialog then is not stored, and its
-        // objects are not destroyed here.
+        // Returns null if a dialog is already open; the new dialog then is not stored, and
+        // InserModal destroys its objects.
         return this.InserModal(dialog) ? dialog : null;
     }
 
@@ -106,6 +106,7 @@ public class SlotMachineButtonsContainer
             this.modalMode = true;
             return true; 
         }
+        aModal.Destroy();
         return false; 
     }
 
@@ -120,6 +121,10 @@ public class SlotMachineButtonsContainer
 
     public void Destory()
     {
+        if (modalMode)
+        {
+            modal.Destroy();
+        }
         while (buttons.Count > 0)
         {
             SlotMachineButton delItem = buttons[0];

@@ -33,9 +33,9 @@ public class SlotMachineHolder {
     protected void PositionInPlace()
     {
         float sizeX, sizeY;
-        // A positive dimension is a fraction of the bounding box; a nonpositive one is a negative
-        // aspect ratio against the other side. For example x 0.5, y -2 on box width 10 gives size
-        // 5 by 10.
+        // A positive dimension is a fraction of the bounding box; with a nonpositive one the two
+        // dimensions give the aspect ratio, as in image sizes. For example x 0.5, y -2 on box width
+        // 10 gives size 5 by 20, and x 0.18, y -0.18 a square.
         if (dimenstions.x > 0 && dimenstions.y > 0)
         {
             sizeX = dimenstions.x * boundBox.x;

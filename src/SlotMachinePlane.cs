@@ -71,10 +71,12 @@ public class SlotMachinePlane : SlotMachineHolder {
     {
         if (plane != null)
         {
-            // Swaps in a tinted material copy and keeps the current texture.
+            // Swaps in a tinted material copy and keeps the current texture; the replaced copy
+            // is destroyed.
             Material newMaterial = new Material(shaderHolderWithColor);
             newMaterial.mainTexture = plane.renderer.material.mainTexture;
             newMaterial.color = color;
+            Object.Destroy(plane.renderer.material);
             plane.renderer.material = newMaterial;
         }
     }

@@ -217,9 +217,12 @@ public class SlotMachineText
         
         AnimationEvent end = new AnimationEvent();
         end.time = duration;
-        // Each call adds another TextHider component to the same object; the "onStopAnim" event at
-        // the end time is sent to the components on the object.
-        holderGO.AddComponent("TextHider");
+        // One TextHider is added on the first call; the "onStopAnim" event at the end time is sent
+        // to the components on the object.
+        if (holderGO.GetComponent("TextHider") == null)
+        {
+            holderGO.AddComponent("TextHider");
+        }
         end.functionName = "onStopAnim";
         clip.AddEvent(end);
         
@@ -708,7 +711,7 @@ public class LineDrawer
     }
 
     /// <summary>
-    /// Removes the segments only; the parent object "LineDrawer" and the materials are left.
+    /// Removes the segments, the parent object "LineDrawer" and the materials.
     /// </summary>
     public void Destroy()
     {
@@ -720,7 +723,11 @@ public class LineDrawer
         {
             Object.Destroy(interSymvolSegments[i]);
         }
-
+        Object.Destroy(go);
+        Object.Destroy(centerMat);
+        Object.Destroy(rightUp);
+        Object.Destroy(rightDown);
+        Object.Destroy(straight);
     }
 	
 }

@@ -115,13 +115,12 @@ public class Statistics
                 netData.bucketsreleased = sessionData.bucketsreleased;
                 netData.fiteenLedCounter = sessionData.fiteenLedCounter;
                 netData.choosingTheBestLine = sessionData.choosingTheBestLine;
-                // Divides by rolls and by best-line picks without a zero check, so with no rolls
-                // these averages come out as NaN, not zero.
-                netData.averageTimeOfChossingLine = sessionData.accumaltiveTimeOfChossingLine / (1f * sessionData.rolls);
-                netData.averageTimeOfChossingTheBestLine = sessionData.accumaltiveTimeOfChoosingTheBestLine / (1f * sessionData.choosingTheBestLine);
-                netData.averageBetValue = sessionData.accumaltiveBetValue / (1f * sessionData.rolls);
-                netData.averageChosenWinRatio = sessionData.accumaltiveChosenWinRatio / (1f * sessionData.rolls);
-                netData.averageBestsenWinRatio = sessionData.accumaltiveBestRatio / (1f * sessionData.rolls);
+                // With no rolls, or no best-line picks, an average is sent as zero.
+                netData.averageTimeOfChossingLine = sessionData.rolls > 0 ? sessionData.accumaltiveTimeOfChossingLine / (1f * sessionData.rolls) : 0f;
+                netData.averageTimeOfChossingTheBestLine = sessionData.choosingTheBestLine > 0 ? sessionData.accumaltiveTimeOfChoosingTheBestLine / (1f * sessionData.choosingTheBestLine) : 0f;
+                netData.averageBetValue = sessionData.rolls > 0 ? sessionData.accumaltiveBetValue / (1f * sessionData.rolls) : 0f;
+                netData.averageChosenWinRatio = sessionData.rolls > 0 ? sessionData.accumaltiveChosenWinRatio / (1f * sessionData.rolls) : 0f;
+                netData.averageBestsenWinRatio = sessionData.rolls > 0 ? sessionData.accumaltiveBestRatio / (1f * sessionData.rolls) : 0f;
                 Debug.Log("about to updateSpptnslot sessionData3");
                 dallelia.social.ParseClassInitializer.SaveSession(netData);
                 Debug.Log("about to updateSpptnslot sessionData4");
@@ -186,7 +185,7 @@ public class Statistics
             Analytics.gua.sendEventHit(SlotMachineGoogleAnaltyicsHelper.CATEGORY_PLAY, SlotMachineGoogleAnaltyicsHelper.ACTION_SESSION, "bucketsreleased", bucketsreleased);
             Analytics.gua.sendEventHit(SlotMachineGoogleAnaltyicsHelper.CATEGORY_PLAY, SlotMachineGoogleAnaltyicsHelper.ACTION_SESSION, "totalbucketGcReleased", totalbucketGcReleased);
             Analytics.gua.sendEventHit(SlotMachineGoogleAnaltyicsHelper.CATEGORY_PLAY, SlotMachineGoogleAnaltyicsHelper.ACTION_SESSION, "fiteenLedCounter", fiteenLedCounter);
-            // Each average is sent only when its divisor is positive, unlike the online report.
+            // Each average is sent only when its divisor is positive; the online report sends zero.
             if (rolls > 0)
             {
                 Analytics.gua.sendEventHit(SlotMachineGoogleAnaltyicsHelper.CATEGORY_PLAY, SlotMachineGoogleAnaltyicsHelper.ACTION_SESSION, "averageOfChoosingTheBestLine", (int)(100f * choosingTheBestLine / rolls));

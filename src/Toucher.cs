@@ -68,7 +68,7 @@ public class Toucher : MonoBehaviour
 
 	IEnumerator animate() {
 
-		holder.StartUnpressAnimation();
+		holder.StartpressAnimation();
 
 		yield return new WaitForSeconds (0.7f);
 

@@ -210,11 +210,11 @@ public class UpgradeShopController : MonoBehaviour {
 			return ;
 		}
 		// Only the first touch decides whether the gesture is in the wheel area, the left 40% of
-		// the screen.
+		// the screen; a swipe begun there is followed wherever the finger goes.
 		var firstTouchPos = touches[0].touchPos ;
 		
 
-		if(firstTouchPos.x < Screen.width*0.4f){
+		if(firstTouchPos.x < Screen.width*0.4f || inSwipe){
 			for(var i=0;i<touches.Length;i++){
 				
 				if(touches[i].phase == TouchPhase.Began){
@@ -405,9 +405,11 @@ public class UpgradeShopController : MonoBehaviour {
 			}
 			Level.Text = upgrade.Level+"/"+upgrade.MaxLevel ;
 			
-			// Overrides the plain description set above. If GetFullDesc gives an empty string, the
-			// text is empty.
-			Description.Text = GetFullDesc(upgrade) ;
+			// Overrides the plain description set above, unless GetFullDesc gives an empty string.
+			var fullDesc = GetFullDesc(upgrade) ;
+			if(fullDesc != string.Empty){
+				Description.Text = fullDesc ;
+			}
 			Description.Visible = true ;
 		}
 		

@@ -151,9 +151,10 @@ public class Wheelmesh : MonoBehaviour {
 	void CreateSubMeshes()
 	{
 		
-		// Vertex stride per section, 2*(48+1) = 98 by default.
+		// Vertex stride per section, 2*(48+1) = 98 by default. The left and right caps follow
+		// the sections as two more submeshes, matching the resolver's two side materials.
 		int minusOne=2*(numOfQuadsPerSection+1);
-		mesh.subMeshCount=numboerOfSections;
+		mesh.subMeshCount=numboerOfSections+2;
 		for(int i=0;i<numboerOfSections;i++)
 		{
 			int[] subMesh=new int[2*numOfQuadsPerSection*3]
@@ -175,6 +176,9 @@ public class Wheelmesh : MonoBehaviour {
 			mesh.SetTriangles(subMesh,i);
 			
 		}
+		int caps=numboerOfSections*minusOne;
+		mesh.SetTriangles(new int[]{caps+4,caps+6,caps+5,caps+6,caps+7,caps+5},numboerOfSections);
+		mesh.SetTriangles(new int[]{caps+0,caps+1,caps+2,caps+2,caps+1,caps+3},numboerOfSections+1);
 		
 		
 	}

@@ -231,8 +231,8 @@ public class WinTableDisplayer : MonoBehaviour
         }
 
         // The bonus part is rounded up and shown separately: 160 with multiplier 1.1 reads
-        // "160+16".
-        return (int)winRatio + "+" + (int)Math.Ceiling(winRatio * bonus);
+        // "160+16". The float multiplier's error is rounded off first.
+        return (int)winRatio + "+" + (int)Math.Ceiling(Math.Round(winRatio * bonus, 3));
 
     }
 }

@@ -120,6 +120,8 @@ public class BonusTests : GameTest
 		Assert.Contains("\"Press The\\n\\nspin Button\"", ScreenText());
 		SpinAndStop();
 		Assert.Contains("\"Mark the\\nwin line\"", ScreenText());
+		// The finger's path runs along the middle row, where its holder was placed.
+		Assert.Equal(GameObject.Find("fingerHolder").transform.position.y, GameObject.Find("OnBoardigfinger").transform.position.y, 3);
 		MarkBestLine(machine);
 		EndRound();
 		Assert.True(PLayer.Instance.GetGC() > 95);
@@ -287,6 +289,9 @@ public class BonusTests : GameTest
 	{
 		SlotMachine machine = OpenMachine(("OnBoardingRollCounter", 3), ("TotalRollsPlayed", 3));
 		PlayRightRoll(machine);
+		Assert.Contains("Try to get five", ScreenText());
+		Tap(0.278f, 0.073f);
+		Engine.Run(0.5f);
 		Assert.Contains("Try to get five", ScreenText());
 		// A straight row that scores below the best line, checked while the finger is still down.
 		bool wrong = false;

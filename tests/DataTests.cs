@@ -89,7 +89,25 @@ public class DataTests : GameTest, IDisposable
 		Assert.Equal(1, ParseClassInitializer.myPrivateData.totalRollsPlayed);
 		Assert.Equal(1, ParseClassInitializer.myPublicData.rank);
 		Assert.Single(ParseClassInitializer.sessions);
+		// The round was left unfinished: no rolls, so the averages are zero.
+		Assert.Contains("\"averageTimeOfChossingLine\":0,", File.ReadAllText(Directory.GetFiles(Path.Combine(dataFolder, "Parse", "SpotNSlotSessionData"))[0]));
 		Assert.Single(Directory.GetFiles(Path.Combine(dataFolder, "Parse", "_User")));
+	}
+
+	[Fact]
+	public void EscapeWhileTheQuitDialogIsOpenOpensNoSecondOneAndCancelClosesIt()
+	{
+		Load("SlotMachine");
+		Engine.Run(0.5f);
+		Input.PressKey(KeyCode.Escape);
+		Engine.Run(0.5f);
+		Input.PressKey(KeyCode.Escape);
+		Engine.Run(0.5f);
+		Assert.Single(ScreenListing.Lines().FindAll(l => l.Contains("\"Quit?\"")));
+		Tap(0.676f, 0.37f);
+		Engine.Run(0.5f);
+		Assert.DoesNotContain("Quit?", ScreenText());
+		Assert.NotNull(GameObject.Find("SlotMachine"));
 	}
 
 	[Fact]

@@ -211,6 +211,23 @@ public class MenuAndUpgradeShopTests : GameTest
 	}
 
 	[Fact]
+	public void ASwipeReleasedRightOfTheWheelStillTurnsIt()
+	{
+		OpenUpgradeShop(0);
+		Drag(WheelX, 0.5f, 0.6f, 0.48f);
+		Engine.Run(1);
+		Assert.Contains("\"Show best line once\"", ScreenText());
+	}
+
+	[Fact]
+	public void AnUpgradeWithoutADescribedParameterShowsItsPlainDescription()
+	{
+		OpenUpgradeShop(0);
+		for (int i = 0; i < 2; i++) { Drag(WheelX, 0.5f, WheelX, 0.48f); Engine.Run(1); }
+		Assert.Contains("\"Each turn can take more time\"", ScreenText());
+	}
+
+	[Fact]
 	public void AFastLongFlingJumpsFiveSectionsAtMostPastWhereItIsLeft()
 	{
 		OpenUpgradeShop(0);

@@ -164,6 +164,36 @@ public class SlotMachineTests : GameTest
 
 	#region Rules
 
+	[Fact]
+	public void APlayerLeftWithFiveCoinsADayAgoGetsAHundred()
+	{
+		PlayerPrefs.SetString("bankRuptcyDatesec", "" + (System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond - 2 * 24 * 3600));
+		OpenMachine(("GCCount", 5));
+		Assert.Equal(105, PLayer.Instance.GetGC());
+		Assert.False(PlayerPrefs.HasKey("bankRuptcyDatesec"));
+	}
+
+	[Fact]
+	public void TheWinPanelShowsOnlyTheIconsOfTheLineItIsShowing()
+	{
+		SlotMachine machine = OpenMachine();
+		WinData best = new WinData(5) { seriesLength = 3, chosenSymbol = CHERRY, totalWin = 30 };
+		WinData chosen = new WinData(5) { seriesLength = 5, chosenSymbol = LEMON, totalWin = 20 };
+		machine.secondaryPanel.setSymbols(best, chosen);
+		int bestShown = 0;
+		for (int frame = 0; frame < 40; frame++)
+		{
+			Engine.Run(0.05f);
+			string screen = ScreenText();
+			if (!screen.Contains("WinTextText \"30\"")) continue;
+			bestShown++;
+			Assert.Contains("TopPanelSmallIcon2", screen);
+			Assert.DoesNotContain("TopPanelSmallIcon3", screen);
+			Assert.DoesNotContain("TopPanelSmallIcon4", screen);
+		}
+		Assert.True(bestShown > 0);
+	}
+
 	/// <summary>The logic with its front rows set by hand and a line marked by hand.</summary>
 	class Logic : SlotMachineLogic
 	{

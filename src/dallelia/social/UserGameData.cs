@@ -8,7 +8,8 @@ using System.Collections.Generic;
 namespace dallelia.social
 {
 	/// <summary>
-	/// A record of one game with its players and winner. It has only a parameterized constructor.
+	/// A record of one game with its players and winner. The parameterless constructor is the one
+	/// Parse uses when it loads a record.
 	/// </summary>
 	[ParseClassName("UserGameData")]
 	public class UserGameData : ParseObject
@@ -20,6 +21,10 @@ namespace dallelia.social
 		public const string 	NUMBER_OF_PLAYERS				= "NumberOfPlayers";
 		public const string 	UNIQUE_USER_IDS					= "UniqueUserIDs";
 		public const string		WINNER_UNIQUE_ID				= "WinnerUniqueId";
+
+		public UserGameData()
+		{
+		}
 
 		/// <summary>
 		/// Sets every field at creation, so a new record has no unset keys. The uniqueUserIDs list
