@@ -97,8 +97,7 @@ public class DataTests : GameTest, IDisposable
 	[Fact]
 	public void EscapeWhileTheQuitDialogIsOpenOpensNoSecondOneAndCancelClosesIt()
 	{
-		Load("SlotMachine");
-		Engine.Run(0.5f);
+		OpenMachine();
 		Input.PressKey(KeyCode.Escape);
 		Engine.Run(0.5f);
 		Input.PressKey(KeyCode.Escape);
