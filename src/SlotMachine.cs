@@ -166,9 +166,9 @@ BonusMachineController bonusMachineController;
 
 
 	void CreateLineDrawers() {
-		Vector3 tempVector = new Vector3 (slotMachineBoundingBox.x*0.830f, slotMachineBoundingBox.y*0.69f,  slotMachineBoundingBox.z);
-		chosenLineDrawer = new LineDrawer (gameObject, LineDrawer.LINE_KIND.CHOSEN, "ChosenLineDrawer", numberOfWheels, numberOfFrontSymbols, -0.02f, tempVector);
-		bestLineDrawer = new LineDrawer (gameObject, LineDrawer.LINE_KIND.BEST, "BestLineDrawer", numberOfWheels, numberOfFrontSymbols, -0.04f, tempVector);
+		Vector3 lineDrawerBoundingBox = new Vector3 (slotMachineBoundingBox.x*0.830f, slotMachineBoundingBox.y*0.69f,  slotMachineBoundingBox.z);
+		chosenLineDrawer = new LineDrawer (gameObject, LineDrawer.LINE_KIND.CHOSEN, "ChosenLineDrawer", numberOfWheels, numberOfFrontSymbols, -0.02f, lineDrawerBoundingBox);
+		bestLineDrawer = new LineDrawer (gameObject, LineDrawer.LINE_KIND.BEST, "BestLineDrawer", numberOfWheels, numberOfFrontSymbols, -0.04f, lineDrawerBoundingBox);
 	}
 
 	private void AddBonusButtonsAndSuch(Vector3 boundBehindBox,Vector3 boundBehindBox1, Vector3 boundBeforeBox){
@@ -590,8 +590,8 @@ BonusMachineController bonusMachineController;
 			if(clickAble) {
 				activeBonusesAnimationButtons[i].ClickAble = SlotMachineButton.CLICKABLE.YES;
 				activeBonusesAnimationButtons[i].waitWIthActionForEndOfUnpressAnimation = true;
-				ClickAbleBonus tmpclickable = bonusList[i] as ClickAbleBonus;
-				bonusFramesCounter[i].Text = "" + tmpclickable.NumberOfTimeLeftToPress();
+				ClickAbleBonus clickAbleBonus = bonusList[i] as ClickAbleBonus;
+				bonusFramesCounter[i].Text = "" + clickAbleBonus.NumberOfTimeLeftToPress();
 			} else {
 				activeBonusesAnimationButtons[i].ClickAble = SlotMachineButton.CLICKABLE.NO;
 			}
@@ -705,9 +705,9 @@ BonusMachineController bonusMachineController;
 					TranistionToState(SlotMachineState.SPINNING);
 					break;
 				case Bonus.BONUS_KIND.BEST_LNE_IF_THREE:
-					WinData tmpwindata = new WinData(numberOfWheels);
-					slotMachineLogic.GetBestWinData(ref tmpwindata);
-					bestLineDrawer.chosenSymbol(tmpwindata.pressedWheelData);
+					WinData bestWinData = new WinData(numberOfWheels);
+					slotMachineLogic.GetBestWinData(ref bestWinData);
+					bestLineDrawer.chosenSymbol(bestWinData.pressedWheelData);
 					break;
 				default:
 					break;
@@ -761,12 +761,12 @@ BonusMachineController bonusMachineController;
 		int howmayOpened = player.BonusManager.NumberOfSimulatneousBonusesPossible;
 		for (int i = 0; i < 3; i++) {
 			if(i < howmayOpened) {
-				Bonus tmpbonus = null;
+				Bonus activeBonus = null;
 				if(player.BonusManager.GetActiveBounsList().Count > i)
 				{
-					tmpbonus = player.BonusManager.GetActiveBounsList()[i];
+					activeBonus = player.BonusManager.GetActiveBounsList()[i];
 				}
-				if(tmpbonus != null && tmpbonus is ClickAbleBonus) {
+				if(activeBonus != null && activeBonus is ClickAbleBonus) {
 					bonusFrames[i].ChangePlaneTexture("bonus frames/pressable-frame");
 				} else {
 					bonusFrames[i].ChangePlaneTexture("bonus frames/opened-"+(i+1));
@@ -978,10 +978,10 @@ BonusMachineController bonusMachineController;
 			lastLevelAdvanceShowed = player.GetRank();
 			SlotMachinePLayerPrefs.SetInt ("lastLevelAdvanceShowed", lastLevelAdvanceShowed);
 
-			LevelUpDialog newSlotMachineButton = new LevelUpDialog (this.gameObject, "LevelAdvance", "Level Up!\n" + player.getLevelAdvanceMsg (), new Vector2 (0, 0), new Vector2 (0, 0), new Vector2 (1.05f, 1.05f), new Vector3 (slotMachineBoundingBox.x, slotMachineBoundingBox.y, -0.7f), () => {emptyVoidFunc();});
+			LevelUpDialog levelUpDialog = new LevelUpDialog (this.gameObject, "LevelAdvance", "Level Up!\n" + player.getLevelAdvanceMsg (), new Vector2 (0, 0), new Vector2 (0, 0), new Vector2 (1.05f, 1.05f), new Vector3 (slotMachineBoundingBox.x, slotMachineBoundingBox.y, -0.7f), () => {emptyVoidFunc();});
 			
-			if(slotMachineButtonsContainer.InserModal(newSlotMachineButton)) {
-				ReleaseCoinsFromLevelUp(newSlotMachineButton.holderGO);
+			if(slotMachineButtonsContainer.InserModal(levelUpDialog)) {
+				ReleaseCoinsFromLevelUp(levelUpDialog.holderGO);
 			}
 
 		}
@@ -1221,7 +1221,7 @@ BonusMachineController bonusMachineController;
 
 	
 	private void RaiseBet() {
-		int bets = slotMachineLogic.GetBetValue();
+		int oldBet = slotMachineLogic.GetBetValue();
 		slotMachineLogic.ChangeBet(true);
 		// The raise is undone when the player cannot afford the new bet, leaving bet and display
 		// unchanged.
@@ -1229,16 +1229,16 @@ BonusMachineController bonusMachineController;
 			slotMachineLogic.ChangeBet(false);
 			return;
 		}
-		int betes = slotMachineLogic.GetBetValue();
-		ChangeBetVisual(bets, betes);
+		int newBet = slotMachineLogic.GetBetValue();
+		ChangeBetVisual(oldBet, newBet);
 	}
 	
 	private void LowerBet() {
 		
-		int bets = slotMachineLogic.GetBetValue();
+		int oldBet = slotMachineLogic.GetBetValue();
 		slotMachineLogic.ChangeBet(false);
-		int betes = slotMachineLogic.GetBetValue();
-		ChangeBetVisual(bets, betes);
+		int newBet = slotMachineLogic.GetBetValue();
+		ChangeBetVisual(oldBet, newBet);
 	}
 	
 	private void ChangeBetVisual(int curbet, int newbet) {
