@@ -381,8 +381,8 @@ BonusMachineController bonusMachineController;
 
 
 
-		betText.ColorTop = new Color ((float)0, (float)0, (float)0, 1);
-		betText.ColorBottom = new Color ((float)(0.1568627450980392), (float)(0.1568627450980392), (float)(0.1568627450980392), 1);
+		betText.ColorTop = new Color (0, 0, 0, 1);
+		betText.ColorBottom = new Color (0.15686275f, 0.15686275f, 0.15686275f, 1);
 		betText.EnableShadow = false;
 		betText.EnableOutline = false;
 		betText.alignment = TextAlignment.Center;
@@ -390,8 +390,8 @@ BonusMachineController bonusMachineController;
 		betText.Text = slotMachineLogic.GetBetValue () + "";
 
 		betTextAlterHolder.holderGO.transform.Translate (new Vector3 (backPlaneBoundingBox.x * 0.2f, 0, 0));
-		betTextAlter.ColorTop = new Color ((float)0, (float)0, (float)0, 1);
-		betTextAlter.ColorBottom = new Color ((float)(0.1568627450980392), (float)(0.1568627450980392), (float)(0.1568627450980392), 1);
+		betTextAlter.ColorTop = new Color (0, 0, 0, 1);
+		betTextAlter.ColorBottom = new Color (0.15686275f, 0.15686275f, 0.15686275f, 1);
 		betTextAlter.EnableShadow = false;
 		betTextAlter.EnableOutline = false;
 		betTextAlter.alignment = TextAlignment.Center;
@@ -844,7 +844,7 @@ BonusMachineController bonusMachineController;
 		balanceSMText.Text = "" + (balanceToDisplay);
 		winSMText.Text = "+ " + lastWin;
 		LevelSMText.Text = "" + player.GetRank ();
-		bucketSMText.Text = "" + (int)bucketOfGold.howMuchGoldInBucket();
+		bucketSMText.Text = "" + bucketOfGold.howMuchGoldInBucket();
 		betTextAlter.Text = "" + slotMachineLogic.GetBetValue();
 		betText.Text = "" + slotMachineLogic.GetBetValue();
 	}
@@ -861,7 +861,7 @@ BonusMachineController bonusMachineController;
 		balanceSMText.Text = "" + (balanceToDisplay);
 		winSMText.Text = "+ " + lastWin;
 		LevelSMText.Text = "" + lastLevelAdvanceShowed;
-		bucketSMText.Text = "" + (int)bucketOfGold.howMuchGoldInBucket();
+		bucketSMText.Text = "" + bucketOfGold.howMuchGoldInBucket();
 	}
 	
 	private void CheckWhileInState() {
