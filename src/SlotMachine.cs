@@ -1160,8 +1160,8 @@ BonusMachineController bonusMachineController;
 						everyOne = lastWin / manyCoins;
 					}
 					// Coins start from the chosen line's symbol segments, cycling over the five
-					// wheels with i % 5.
-					CoinGenerator.GenerateCoinWithAnimAndValue (chosenLineDrawer.symbolSegments [i % 5].transform.position, balancLocation, -slotMachineBoundingBox.y, 2.5f, everyOne, 1, this);
+					// wheels with i % numberOfWheels.
+					CoinGenerator.GenerateCoinWithAnimAndValue (chosenLineDrawer.symbolSegments [i % numberOfWheels].transform.position, balancLocation, -slotMachineBoundingBox.y, 2.5f, everyOne, 1, this);
 				}
 			}
 			HandleLedVisual();
