@@ -50,7 +50,7 @@ public class SecondaryPanel : MonoBehaviour
         // Slightly behind the back plane so the coloured bar parts at + 0.0025 draw in front of
         // it.
         backGroundBlack.transform.position = new Vector3(location.x + location.width / 2, location.y + location.height / 2, backPlaneBoundingBox.z + 0.005f);
-        backGroundBlack.transform.localScale = new Vector3((float)location.width, (float)location.height, 1);
+        backGroundBlack.transform.localScale = new Vector3(location.width, location.height, 1);
         backGroundBlack.transform.parent = this.transform;
 
         backGroundWhite = PlaneFactory.newPLane();
@@ -59,7 +59,7 @@ public class SecondaryPanel : MonoBehaviour
         backGroundWhite.renderer.material.mainTexture = Resources.Load("graphics/time/time-bar-background-white") as Texture;
         backGroundWhite.renderer.enabled = false;
         backGroundWhite.transform.position = new Vector3(location.x + location.width / 2, location.y + location.height / 2, backPlaneBoundingBox.z+ 0.005f);
-        backGroundWhite.transform.localScale = new Vector3((float)location.width, (float)location.height, 1);
+        backGroundWhite.transform.localScale = new Vector3(location.width, location.height, 1);
         backGroundWhite.transform.parent = this.transform;
 
         greenCurveMiddle = PlaneFactory.newPLane();
