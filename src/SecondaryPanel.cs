@@ -121,13 +121,12 @@ public class SecondaryPanel : MonoBehaviour
         // camera, so its Z scale sets on-screen height.
         chosenLine.transform.eulerAngles = new Vector3(270, 0, 0);
         chosenLine.collider.enabled = false;
-        Material mat = new Material(Shader.Find("MyUnlitTransparent"));
-        if (mat != null)
+        Material chosenLineMat = new Material(Shader.Find("MyUnlitTransparent"));
+        if (chosenLineMat != null)
         {
-            Texture t = Resources.Load("graphics/time/choosen-line-for-time-bar") as Texture;
-            mat.mainTexture = t;
-            mat.color = new Color(1, 1, 1, 1);
-            chosenLine.renderer.sharedMaterial = mat;
+            chosenLineMat.mainTexture = Resources.Load("graphics/time/choosen-line-for-time-bar") as Texture;
+            chosenLineMat.color = new Color(1, 1, 1, 1);
+            chosenLine.renderer.sharedMaterial = chosenLineMat;
         }
         chosenLine.renderer.enabled = false;
 
@@ -136,13 +135,12 @@ public class SecondaryPanel : MonoBehaviour
         bestLine.name = "TopPanelbestLine";
         bestLine.collider.enabled = false;
         bestLine.transform.eulerAngles = new Vector3(270, 0, 0);
-        Material mat2 = new Material(Shader.Find("MyUnlitTransparent"));
-        if (mat2 != null)
+        Material bestLineMat = new Material(Shader.Find("MyUnlitTransparent"));
+        if (bestLineMat != null)
         {
-            Texture t2 = Resources.Load("graphics/time/best-line-for-time-bar") as Texture;
-            mat2.mainTexture = t2;
-            mat2.color = new Color(1, 1, 1, 1);
-            bestLine.renderer.sharedMaterial = mat2;
+            bestLineMat.mainTexture = Resources.Load("graphics/time/best-line-for-time-bar") as Texture;
+            bestLineMat.color = new Color(1, 1, 1, 1);
+            bestLine.renderer.sharedMaterial = bestLineMat;
         }
         bestLine.renderer.enabled = false;
         
