@@ -577,11 +577,11 @@ public class PLayer
         }
     }
 
-    private int balnceLodaerHelper(int x)
+    private int balnceLodaerHelper(int minCoins)
     {
          // Rewards scale with wealth: 1000 coins at rank 2 gives max(100, 50) = 100, and 1234
          // coins gives 123 after truncation.
-         return (int)Math.Max(GoldCoins*0.1f,x);
+         return (int)Math.Max(GoldCoins*0.1f,minCoins);
     }
     #region other Getters and Setters
     
@@ -603,9 +603,9 @@ public class PLayer
         get {
             // Progress between the previous and next threshold. Example: rank 2 with 225 XP gives
             // (225 - 100) / (350 - 100) = 0.5. It can read 1.0 because equal XP does not advance.
-            float aux = 1f * (xp - GetXpToRank(rank - 1)) / (GetXpToRank(rank) - GetXpToRank(rank - 1));
-            Debug.Log("PartOfcurrentLevelFilled xp: " + xp + " ret: " + aux);
-            return aux;
+            float partFilled = 1f * (xp - GetXpToRank(rank - 1)) / (GetXpToRank(rank) - GetXpToRank(rank - 1));
+            Debug.Log("PartOfcurrentLevelFilled xp: " + xp + " ret: " + partFilled);
+            return partFilled;
         }
     }
 
