@@ -61,9 +61,9 @@ public class WinTableDisplayer : MonoBehaviour
         outerBoxRect = new Rect(Screen.width * 0.05f, Screen.height * 0.05f, Screen.width * 0.9f, Screen.height * 0.9f);
         backGroundTexture = Resources.Load("graphics/" + backGroundTextureName) as Texture;
         closeRect = new Rect(Screen.width * 0.85f, Screen.height * 0.05f, Screen.width * 0.1f, Screen.width * 0.1f);
-        Texture2D tempTexAt2D = Resources.Load("graphics/" + closeButtonTextureNamew) as Texture2D;
+        Texture2D closeButtonBackground = Resources.Load("graphics/" + closeButtonTextureNamew) as Texture2D;
         closeButtonStyle = new GUIStyle();
-        closeButtonStyle.normal.background = tempTexAt2D;
+        closeButtonStyle.normal.background = closeButtonBackground;
         valueTextWidth = 180;
         valueTextHeigth = 100;
 
@@ -99,12 +99,12 @@ public class WinTableDisplayer : MonoBehaviour
             bonuses[i] = Resources.Load("graphics/" + PLayer.Instance.BonusManager.GetActiveBounsList()[i].BonusTextureName) as Texture2D;
         }
 
-        int sim = PLayer.Instance.BonusManager.NumberOfSimulatneousBonusesPossible;
+        int simultaneousBonuses = PLayer.Instance.BonusManager.NumberOfSimulatneousBonusesPossible;
         for (int i = 0; i < 3; i++)
         {
 
             // Slots beyond the player's allowed simultaneous bonuses get the locked frame.
-            if (i < sim)
+            if (i < simultaneousBonuses)
             {
                 bonusesFrames[i] = Resources.Load("graphics/bonus frames/opened-" + (i + 1)) as Texture2D;
             }
@@ -220,19 +220,19 @@ public class WinTableDisplayer : MonoBehaviour
     private string GetStringWinRatioFor(int symbol, int seriesLength)
     {
         // Payout in currency: bet 100 times ratio 1.6 gives 160.
-        double winRatio = SlotMachineLogicRef.GetBetValue() * SlotMachineLogicRef.winRatioLogic.GetLogicalWinRatioFor(symbol, seriesLength);
+        double payout = SlotMachineLogicRef.GetBetValue() * SlotMachineLogicRef.winRatioLogic.GetLogicalWinRatioFor(symbol, seriesLength);
 
         double bonus = (SlotMachineLogicRef.winRatioLogic.GetBonusMultiplerFor(symbol, seriesLength) - 1);
 
         // A multiplier of about 1 means no bonus is active, so only the base payout is shown.
         if (bonus < 0.001)
         {
-            return (int)winRatio + string.Empty;
+            return (int)payout + string.Empty;
         }
 
         // The bonus part is rounded up and shown separately: 160 with multiplier 1.1 reads
         // "160+16". The float multiplier's error is rounded off first.
-        return (int)winRatio + "+" + (int)Math.Ceiling(Math.Round(winRatio * bonus, 3));
+        return (int)payout + "+" + (int)Math.Ceiling(Math.Round(payout * bonus, 3));
 
     }
 }
