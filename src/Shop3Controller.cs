@@ -305,10 +305,10 @@ public class Shop3Controller : MonoBehaviour
     void BuildGameBonusShop()
     {
         GameBonusShopPanel = new GameObject("GameBonusShopPanel");
-        GameObject ExtraRatioShopPanelinner = new GameObject("GameBonusShopPanelinner");
-        ExtraRatioShopPanelinner.transform.parent = GameBonusShopPanel.transform;
+        GameObject GameBonusShopPanelinner = new GameObject("GameBonusShopPanelinner");
+        GameBonusShopPanelinner.transform.parent = GameBonusShopPanel.transform;
 
-        BuildPanel(ExtraRatioShopPanelinner, ProductLists.GetProductList(ShopState.Extras));
+        BuildPanel(GameBonusShopPanelinner, ProductLists.GetProductList(ShopState.Extras));
 
         SlotMachinePlane topBar = new SlotMachinePlane(GameBonusShopPanel, "topBar", "Shop3/Bars/header-bonus"  , new Vector2(0, 1), new Vector2(0, 1), new Vector2(2, 0.2777778f), boundingBox);
 
