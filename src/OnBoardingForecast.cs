@@ -105,8 +105,7 @@ public class OnBoardingText
 			plane.renderer.material.mainTexture = bubbleMedInverseTex;
 		}
 		
-		Vector3 aSpacePosition = convertScreenToSpace (inScreen);
-		plane.transform.localPosition = aSpacePosition;
+		plane.transform.localPosition = convertScreenToSpace (inScreen);
 	}
 	
 	/// <summary>
@@ -119,12 +118,11 @@ public class OnBoardingText
 		Vector3 edge1 = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width, Screen.height, -Camera.main.transform.position.z));
 		
 		
-		Vector3 aSpacePosition = new Vector3 (
+		return new Vector3 (
 			edge0.x + (inScreen.x+1)*(edge1.x - edge0.x) / 2,
 			edge0.y + (inScreen.y+1)*(edge1.y - edge0.y) / 2,
 			-0.55F
 			);
-		return aSpacePosition;
 	}
 
 	public bool Visible {
@@ -245,12 +243,11 @@ public class OnBoardingFinger
 		Vector3 edge1 = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width, Screen.height, -Camera.main.transform.position.z));
 
 		
-		Vector3 aSpacePosition = new Vector3 (
+		return new Vector3 (
 			edge0.x + (inScreen.x+1)*(edge1.x - edge0.x) / 2,
 			edge0.y + (inScreen.y+1)*(edge1.y - edge0.y) / 2,
 			-0.5F
 			);
-		return aSpacePosition;
 	}
 
 	/// <summary>
