@@ -285,10 +285,10 @@ public class OnBoardingFinger
 	{
 		Texture tex = Resources.Load("graphics/OnBoarding/hand-for-line") as Texture;
 		finger.renderer.material.mainTexture = tex;
-		AnimationClip buttonClip = new AnimationClip ();
+		AnimationClip moveClip = new AnimationClip ();
 		float wholeTime = 1.8f;
 		float waitingTime = 0.8f;
-		buttonClip.name = "move";
+		moveClip.name = "move";
 		// The clip moves the finger inside its holder, so the path is taken relative to where the
 		// holder was placed.
 		Vector3 aFromSpace = convertScreenToSpace (aFrom);
@@ -308,14 +308,14 @@ public class OnBoardingFinger
 			new Keyframe (wholeTime + waitingTime, aToSpace.y)
 			);
 		
-		buttonClip.SetCurve ("", typeof(Transform), "localPosition.x", curveX);
-		buttonClip.SetCurve ("", typeof(Transform), "localPosition.y", curveY);
+		moveClip.SetCurve ("", typeof(Transform), "localPosition.x", curveX);
+		moveClip.SetCurve ("", typeof(Transform), "localPosition.y", curveY);
 		
-		buttonClip.wrapMode = WrapMode.Loop;
+		moveClip.wrapMode = WrapMode.Loop;
 		
-		finger.animation.AddClip (buttonClip, buttonClip.name);
+		finger.animation.AddClip (moveClip, moveClip.name);
 		
-		finger.animation.Play (buttonClip.name);
+		finger.animation.Play (moveClip.name);
 	}
 
 	public void animateOnPoints (Vector2[] points)
@@ -326,10 +326,10 @@ public class OnBoardingFinger
 
 		Texture tex = Resources.Load("graphics/OnBoarding/hand-for-line") as Texture;
 		finger.renderer.material.mainTexture = tex;
-		AnimationClip buttonClip = new AnimationClip ();
+		AnimationClip moveClip = new AnimationClip ();
 		float wholeTime = 1.8f;
 		float waitingTime = 0.8f;
-		buttonClip.name = "move";
+		moveClip.name = "move";
 		
 		Vector3[] places = new Vector3[points.Length];
 		for (int i = 0; i < points.Length; ++i) {
@@ -355,19 +355,19 @@ public class OnBoardingFinger
 		curveY.AddKey(wholeTime + waitingTime, places[places.Length-1].y);
 		
 		
-		buttonClip.wrapMode = WrapMode.Loop;
+		moveClip.wrapMode = WrapMode.Loop;
 		// Zero-weight tangent smoothing to round the corners between points, before the clip
 		// takes its copy of the curves.
 		for(int i = 0; i < points.Length; ++i) {
 			curveX.SmoothTangents(i, 0.0f);
 			curveY.SmoothTangents(i, 0.0f);
 		}
-		buttonClip.SetCurve ("", typeof(Transform), "localPosition.x", curveX);
-		buttonClip.SetCurve ("", typeof(Transform), "localPosition.y", curveY);
+		moveClip.SetCurve ("", typeof(Transform), "localPosition.x", curveX);
+		moveClip.SetCurve ("", typeof(Transform), "localPosition.y", curveY);
 
-		finger.animation.AddClip (buttonClip, buttonClip.name);
+		finger.animation.AddClip (moveClip, moveClip.name);
 		
-		finger.animation.Play (buttonClip.name);
+		finger.animation.Play (moveClip.name);
 	}
 
 }
