@@ -11,7 +11,7 @@ public class upgradeDataHelper  {
     /// Highest symbol index, not a count: the loops run up to and including 6, so the arrays hold
     /// seven entries.
     /// </summary>
-    static int NUMBER_OF_FRUITS = 6;
+    static int LAST_FRUIT_INDEX = 6;
 	
 	static public String[]fruitProbImage= {"Shop3/ExtraLuck/joker","Shop3/ExtraLuck/7" ,
                                         "Shop3/ExtraLuck/watermelon","Shop3/ExtraLuck/orange","Shop3/ExtraLuck/lemon",
@@ -46,7 +46,7 @@ public class upgradeDataHelper  {
 			case  Bonus.BONUS_KIND.FRUIT_PROB_CHANGER:
 					// Runs from Cherry (6) down to Joker (0), so the shop lists the cheap symbols
 					// first.
-					for(int i=NUMBER_OF_FRUITS;i>=0;i--)
+					for(int i=LAST_FRUIT_INDEX;i>=0;i--)
 					  
 					{
 						
@@ -101,7 +101,7 @@ public class upgradeDataHelper  {
 						
 						// Only Cherry (i == 6) starts already bought at level 1; its entry cost is
 						// 0 for this reason.
-						if(i>=NUMBER_OF_FRUITS)
+						if(i>=LAST_FRUIT_INDEX)
                         {
 							upgrade.Level=1;
                         }
@@ -125,7 +125,7 @@ public class upgradeDataHelper  {
                 {
 					// Starts at 1, so Joker gets no win-ratio upgrade. fruitwinImage[0] is never
 					// read here.
-					for(int i=NUMBER_OF_FRUITS;i>=1;i--)
+					for(int i=LAST_FRUIT_INDEX;i>=1;i--)
 					 
 					{
 												upgrade=new Upgrade();
@@ -168,7 +168,7 @@ public class upgradeDataHelper  {
 						}
 						// As above, Cherry starts at level 1, which already applies the 1.05
 						// multiplier.
-						if(i>=NUMBER_OF_FRUITS)
+						if(i>=LAST_FRUIT_INDEX)
                         {							upgrade.Level=1;
                         }
                         else
