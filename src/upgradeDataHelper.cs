@@ -111,7 +111,7 @@ public class upgradeDataHelper  {
                         }
                         // Seven multipliers for MaxLevel 6: index = level, so level 3 gives 1.3, a
                         // 30% higher chance.
-                        upgrade.ParamA = new Upgrade.Param("Increased Chance", new float[] { (float)(1+0.0), (float)(1+0.1), (float)(1+0.2), (float)(1+0.3), (float)(1+ 0.4), (float)(1+0.5), (float)(1+0.6) }, true);
+                        upgrade.ParamA = new Upgrade.Param("Increased Chance", new float[] { 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f, 1.6f }, true);
                         upgrades.Add(upgrade);
 						
 						
@@ -136,7 +136,7 @@ public class upgradeDataHelper  {
 						upgrade.MaxLevel=6;
                         upgrade.ParamB = new Upgrade.Param("Fruit Kind", new float[] { i }, false);
                         // Level 6 gives 1.3, i.e. 30% more win, half the step of the luck upgrade.
-                        upgrade.ParamA = new Upgrade.Param("Increased Win Ratio", new float[] { (float)(1+0.0), (float)(1+0.05), (float)(1+0.1), (float)(1+0.15), (float)(1+ 0.2), (float)(1+0.25), (float)(1+0.3) }, true);
+                        upgrade.ParamA = new Upgrade.Param("Increased Win Ratio", new float[] { 1f, 1.05f, 1.1f, 1.15f, 1.2f, 1.25f, 1.3f }, true);
 						switch(i)
 						{
 						case 1:
@@ -194,7 +194,7 @@ public class upgradeDataHelper  {
 						upgrade.ImagenName=serieswinImage[i-4];
 						upgrade.MaxLevel=6;
                         upgrade.ParamB = new Upgrade.Param("Series Length", new float[] { i }, false);
-                        upgrade.ParamA = new Upgrade.Param("Increased Win Ratio", new float[] { (float)(1 + 0.0), (float)(1 + 0.05), (float)(1 + 0.1), (float)(1 + 0.15), (float)(1 + 0.2), (float)(1 + 0.25), (float)(1 + 0.3) }, true);
+                        upgrade.ParamA = new Upgrade.Param("Increased Win Ratio", new float[] { 1f, 1.05f, 1.1f, 1.15f, 1.2f, 1.25f, 1.3f }, true);
 						upgrade.Level=0;
                         upgrade.BonusProb = 1;
 
