@@ -201,8 +201,8 @@ public class FingerAlgo
 		public PressedWheelsData getPressed ()
 		{
 				// Returns a copy so callers cannot change the live pressed state.
-				PressedWheelsData temp = new PressedWheelsData (pressedWheelData.numberOfWheels);
-				pressedWheelData.copyTo (temp);
-				return temp;
+				PressedWheelsData copy = new PressedWheelsData (pressedWheelData.numberOfWheels);
+				pressedWheelData.copyTo (copy);
+				return copy;
 		}
 }
