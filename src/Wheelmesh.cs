@@ -78,11 +78,11 @@ public class Wheelmesh : MonoBehaviour {
 		float y;
 		float z;
 		// Fixed angular offset that rotates where section 0 starts on the rim.
-		float mangle=5.1836276f;
+		float angleOffset=5.1836276f;
 		for(int i=0;i<numboerOfSections;i++)
 		{
-			float curSectionAngleF=sectionWidth*i+mangle;
-			float curSectionAngleL=sectionWidth*(i+1)+mangle;
+			float curSectionAngleF=sectionWidth*i+angleOffset;
+			float curSectionAngleL=sectionWidth*(i+1)+angleOffset;
 			for(int j=0;j<numOfQuadsPerSection+1;j++)
 			{
 				
@@ -90,10 +90,10 @@ public class Wheelmesh : MonoBehaviour {
 				
 				// Interpolates evenly across the section: with 48 quads, vertex j sits at j/48 of
 				// the section's angle.
-				float mangle1=curSectionAngleF+(curSectionAngleL-curSectionAngleF)/(numOfQuadsPerSection)*j;				
+				float vertexAngle=curSectionAngleF+(curSectionAngleL-curSectionAngleF)/(numOfQuadsPerSection)*j;				
 				
-				y=(float)(radius*Math.Cos(mangle1));
-				z=(float)(radius*Math.Sin(mangle1));
+				y=(float)(radius*Math.Cos(vertexAngle));
+				z=(float)(radius*Math.Sin(vertexAngle));
 				
 				// Even index is the left edge at xcenter-xwidth/2, odd index the right edge.
 				// CreateSubMeshes relies on this pairing.
@@ -153,7 +153,7 @@ public class Wheelmesh : MonoBehaviour {
 		
 		// Vertex stride per section, 2*(48+1) = 98 by default. The left and right caps follow
 		// the sections as two more submeshes, matching the resolver's two side materials.
-		int minusOne=2*(numOfQuadsPerSection+1);
+		int verticesPerSection=2*(numOfQuadsPerSection+1);
 		mesh.subMeshCount=numboerOfSections+2;
 		for(int i=0;i<numboerOfSections;i++)
 		{
@@ -163,12 +163,12 @@ public class Wheelmesh : MonoBehaviour {
 			{
 				// Two triangles per quad, built from the left/right pairs of rows j and j+1. The
 				// winding sets which side faces outward.
-				subMesh[6*j+0]=2+j*2+i*minusOne;
-				subMesh[6*j+1]=0+j*2+i*minusOne;
-				subMesh[6*j+2]=1+j*2+i*minusOne;
-				subMesh[6*j+3]=2+j*2+i*minusOne;
-				subMesh[6*j+4]=1+j*2+i*minusOne;
-				subMesh[6*j+5]=3+j*2+i*minusOne;
+				subMesh[6*j+0]=2+j*2+i*verticesPerSection;
+				subMesh[6*j+1]=0+j*2+i*verticesPerSection;
+				subMesh[6*j+2]=1+j*2+i*verticesPerSection;
+				subMesh[6*j+3]=2+j*2+i*verticesPerSection;
+				subMesh[6*j+4]=1+j*2+i*verticesPerSection;
+				subMesh[6*j+5]=3+j*2+i*verticesPerSection;
 				
 				
 				
@@ -176,7 +176,7 @@ public class Wheelmesh : MonoBehaviour {
 			mesh.SetTriangles(subMesh,i);
 			
 		}
-		int caps=numboerOfSections*minusOne;
+		int caps=numboerOfSections*verticesPerSection;
 		mesh.SetTriangles(new int[]{caps+4,caps+6,caps+5,caps+6,caps+7,caps+5},numboerOfSections);
 		mesh.SetTriangles(new int[]{caps+0,caps+1,caps+2,caps+2,caps+1,caps+3},numboerOfSections+1);
 		
