@@ -172,14 +172,14 @@ public class ButtonClick : MonoBehaviour
         AnimationCurve scaleCurveZ = AnimationCurve.Linear(0, this.gameObject.transform.localScale.z*startProportion, duration, (this.gameObject.transform.localScale.z*endProportion));
         // Y stays constant; only X and Z shrink, matching a plane lying in XZ.
         AnimationCurve scaleCurveY = AnimationCurve.EaseInOut(0, this.gameObject.transform.localScale.y, duration, this.gameObject.transform.localScale.y);
-        AnimationClip clipPress = new AnimationClip();
+        AnimationClip clip = new AnimationClip();
         AnimationEvent animationEnd = new AnimationEvent();
         animationEnd.time = duration;
         animationEnd.functionName = "onEndAnimation";
-        clipPress.AddEvent(animationEnd);
-        clipPress.SetCurve("", typeof(Transform), "localScale.x", scaleCurveX);
-        clipPress.SetCurve("", typeof(Transform), "localScale.y", scaleCurveY);
-        clipPress.SetCurve("", typeof(Transform), "localScale.z", scaleCurveZ);
-        return clipPress;
+        clip.AddEvent(animationEnd);
+        clip.SetCurve("", typeof(Transform), "localScale.x", scaleCurveX);
+        clip.SetCurve("", typeof(Transform), "localScale.y", scaleCurveY);
+        clip.SetCurve("", typeof(Transform), "localScale.z", scaleCurveZ);
+        return clip;
 	}
 }
