@@ -52,7 +52,7 @@ public class AudioManager
     private AudioManager()
     {
         // Sound defaults to on (1) when no value has been stored yet.
-        soundOn = SlotMachinePLayerPrefs.GetInt(soundOnPrefsKey, (Int32) 1);
+        soundOn = SlotMachinePLayerPrefs.GetInt(soundOnPrefsKey, 1);
         // Resources.Load returns null for a missing path. Play skips null clips, so a missing file
         // just stays silent.
         rollingAudioClip = (AudioClip) Resources.Load("sounds/spin");
