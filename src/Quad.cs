@@ -25,8 +25,8 @@ public class Quad : MonoBehaviour
 		for(int i = 0; i < (this.numOfFacess + 1); i++){
 			// Example: 0 to 90 degrees with 3 faces places pairs at 0, 30, 60 and 90 degrees.
 			float curAngle = startAngle + ((endAngle - startAngle) / this.numOfFacess) * (float)i;//angle of ith vertex
-			float y = ((float)(this.radius * Math.Cos((float)curAngle)));
-			float z = (float)(this.radius * Math.Sin((float)curAngle));
+			float y = ((float)(this.radius * Math.Cos(curAngle)));
+			float z = (float)(this.radius * Math.Sin(curAngle));
 			vertices[2 * i] = new Vector3(1.0f, y, z);
 			vertices[2 * i + 1] = new Vector3(-1.0f, y, z);
 		}
