@@ -11,7 +11,7 @@ internal class LevelUpDialog: SlotMachinePlane,ModalButtonContainer {
 	/// adds the continue button and starts the drop-in.
 	/// </summary>
 	public LevelUpDialog (GameObject parent, string dialogName,string dialogText,Vector2 anchorlocationParent,Vector2 anchorLocationInButton,Vector2 dimenstions,Vector3 boundBox,SlotMachineButton.ClickHandler onContinue) : base (parent, dialogName,bGimage, anchorlocationParent,anchorLocationInButton, dimenstions, boundBox) {
-		PLayer b=PLayer.Instance;
+		PLayer player=PLayer.Instance;
 		SlotMachineText lvlup=new SlotMachineText(holderGO,"LevelUp",new Vector2(0,0.6f),new Vector2(0,0),new Vector2(0.7f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_ExtraBold,1);
 		lvlup.Text="Level Up!";
 		lvlup.ColorTop=lvlup.ColorBottom=new Color(9/255f,9/255f,9/255f);
@@ -22,28 +22,28 @@ internal class LevelUpDialog: SlotMachinePlane,ModalButtonContainer {
 		int i=0;
 		float space=0.3f;
 		// Only a positive reward gets a row; zero or negative shows nothing.
-		if(b.SlotDollarsForRank(b.GetRank())>0)
+		if(player.SlotDollarsForRank(player.GetRank())>0)
 		{
 			SlotMachineText text=new SlotMachineText(holderGO,"LevelUp",new Vector2(-0.85f,0.3f-i*space),new Vector2(-1,0),new Vector2(0.1f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_Regular,6);
 			SlotMachinePlane SDIm=new SlotMachinePlane(holderGO,"SlotDollarsImage","Shop3/product/dollars-pack",new Vector2(-0.2f,0.3f-i*space),new Vector2(-1,0),new Vector2(-0.3f,0.3f),new Vector3(0.5f,0.5f,-0.05f));
 			text.ColorTop=text.ColorBottom=new Color(9/255f,9/255f,9/255f);
 			text.Anchor=TextAnchor.MiddleLeft;
 			text.alignment=TextAlignment.Left;
-			text.Text="Gained "+b.SlotDollarsForRank(b.GetRank()).ToString();
+			text.Text="Gained "+player.SlotDollarsForRank(player.GetRank()).ToString();
 			i++;
 		}
-		if(b.openMaxbetForRank(b.GetRank())>0)
+		if(player.openMaxbetForRank(player.GetRank())>0)
 		{
 			SlotMachineText text=new SlotMachineText(holderGO,"LevelUp",new Vector2(-0.85f,0.3f-i*space),new Vector2(-1,0),new Vector2(0.08f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_Regular,15);
 			SlotMachinePlane SDIm=new SlotMachinePlane(holderGO,"SlotDollarsImage","coin/small-coin",new Vector2(0.25f,0.3f-i*space),new Vector2(-1,0),new Vector2(-0.3f,0.3f),new Vector3(0.5f,0.5f,-0.05f));
 			text.ColorTop=text.ColorBottom=new Color(9/255f,9/255f,9/255f);
 			text.Anchor=TextAnchor.MiddleLeft;
 			text.alignment=TextAlignment.Left;
-			text.Text="Bet limit raised to "+b.openMaxbetForRank(b.GetRank()).ToString();
+			text.Text="Bet limit raised to "+player.openMaxbetForRank(player.GetRank()).ToString();
 			i++;
 		}
 		// A null result means this rank unlocks no upgrade and the row is skipped.
-		Upgrade upgrade=b.GetopenUpgradesFoRank(b.GetRank());
+		Upgrade upgrade=player.GetopenUpgradesFoRank(player.GetRank());
 		if(upgrade!=null)
 		{
 			SlotMachineText text=new SlotMachineText(holderGO,"LevelUp",new Vector2(-0.85f,0.3f-i*space),new Vector2(-1,0),new Vector2(0.08f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_Regular,15);
