@@ -35,7 +35,7 @@ internal class LevelUpDialog: SlotMachinePlane,ModalButtonContainer {
 		if(player.openMaxbetForRank(player.GetRank())>0)
 		{
 			SlotMachineText text=new SlotMachineText(holderGO,"LevelUp",new Vector2(-0.85f,0.3f-i*space),new Vector2(-1,0),new Vector2(0.08f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_Regular,15);
-			SlotMachinePlane SDIm=new SlotMachinePlane(holderGO,"SlotDollarsImage","coin/small-coin",new Vector2(0.25f,0.3f-i*space),new Vector2(-1,0),new Vector2(-0.3f,0.3f),new Vector3(0.5f,0.5f,-0.05f));
+			SlotMachinePlane coinImage=new SlotMachinePlane(holderGO,"SlotDollarsImage","coin/small-coin",new Vector2(0.25f,0.3f-i*space),new Vector2(-1,0),new Vector2(-0.3f,0.3f),new Vector3(0.5f,0.5f,-0.05f));
 			text.ColorTop=text.ColorBottom=new Color(9/255f,9/255f,9/255f);
 			text.Anchor=TextAnchor.MiddleLeft;
 			text.alignment=TextAlignment.Left;
@@ -48,10 +48,10 @@ internal class LevelUpDialog: SlotMachinePlane,ModalButtonContainer {
 		{
 			SlotMachineText text=new SlotMachineText(holderGO,"LevelUp",new Vector2(-0.85f,0.3f-i*space),new Vector2(-1,0),new Vector2(0.08f,0.1f),-0.05f,SlotMachineText.TextFont.OpenSans_Regular,15);
 			// The upgrade image sits a further 0.3 below its text row.
-			SlotMachinePlane boxup=new SlotMachinePlane(holderGO,"upgradeImageInner",upgrade.ImagenName,new Vector2(-0.6f,0.3f-i*space-0.3f),new Vector2(-1,0),new Vector2(-0.3f,0.3f),new Vector3(0.5f,0.5f,-0.05f));
+			SlotMachinePlane upgradeImage=new SlotMachinePlane(holderGO,"upgradeImageInner",upgrade.ImagenName,new Vector2(-0.6f,0.3f-i*space-0.3f),new Vector2(-1,0),new Vector2(-0.3f,0.3f),new Vector3(0.5f,0.5f,-0.05f));
 			// The frame is a child of the upgrade image, so it moves and scales with it at 2.5
 			// times its size.
-			SlotMachinePlane Upg=new SlotMachinePlane(boxup.holderGO,"upgradeImage","bonus frames/opened-1",new Vector2(0f,0f),new Vector2(0,0),new Vector2(2.5f,2.5f),new Vector3(0.5f,0.5f,-0.05f));
+			SlotMachinePlane upgradeFrame=new SlotMachinePlane(upgradeImage.holderGO,"upgradeImage","bonus frames/opened-1",new Vector2(0f,0f),new Vector2(0,0),new Vector2(2.5f,2.5f),new Vector3(0.5f,0.5f,-0.05f));
 			text.ColorTop=text.ColorBottom=new Color(9/255f,9/255f,9/255f);
 			text.Anchor=TextAnchor.MiddleLeft;
 			text.alignment=TextAlignment.Left;
