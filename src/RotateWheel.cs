@@ -66,8 +66,8 @@ public class RotateWheel : MonoBehaviour
             // Total degrees travelled: fastestSpeedTime at the fast rate plus the remaining time
             // at the slower rate. Example: animTime 3 gives (3 - 0.25 - 1.25) * 140 + 1.25 * 240 =
             // 510.
-            float PPHS = (animTime - bumpTime - fastestSpeedTime) * fastwheelSpeed + fastestSpeedTime * fastestwheelSpeed;
-            float nextTotalRotation = frontSymbolAngle + PPHS;
+            float travelDegrees = (animTime - bumpTime - fastestSpeedTime) * fastwheelSpeed + fastestSpeedTime * fastestwheelSpeed;
+            float nextTotalRotation = frontSymbolAngle + travelDegrees;
             // Jumps the reel ahead by the whole travel so the curve can run back down to
             // frontSymbolAngle, which is the visible spin.
             transform.Rotate(nextTotalRotation - totalRotatation, 0, 0);
@@ -101,9 +101,9 @@ public class RotateWheel : MonoBehaviour
             float CurveAngle = animCurve.Evaluate(Time.time- initAnimTime);
             // Applies only the difference from the last frame so the transform and totalRotatation
             // stay in step.
-            float nextAngle = (CurveAngle - totalRotatation);//no % 360 here: it screws the ending since it turns -100 to 260
-            transform.Rotate(nextAngle, 0, 0);
-            totalRotatation += nextAngle;
+            float deltaAngle = (CurveAngle - totalRotatation);//no % 360 here: it screws the ending since it turns -100 to 260
+            transform.Rotate(deltaAngle, 0, 0);
+            totalRotatation += deltaAngle;
             if (Time.time > endTime) {
                 isSpinning = false
             ;
