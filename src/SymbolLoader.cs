@@ -35,10 +35,10 @@ public class SymbolLoader
     protected Material CreateMaterial(string name)
     {
         Material mat = new Material(Shader.Find("Cg basic shader"));
-        Texture temp = Resources.Load("graphics/" + name) as Texture;
+        Texture texture = Resources.Load("graphics/" + name) as Texture;
         // A missing texture is only logged; the material is still added, without a texture.
-        if (temp == null) { Debug.Log("SymbolLoader.CreateMaterial cant find: " + name); }
-        mat.mainTexture = temp;
+        if (texture == null) { Debug.Log("SymbolLoader.CreateMaterial cant find: " + name); }
+        mat.mainTexture = texture;
         return mat;
     }
 
