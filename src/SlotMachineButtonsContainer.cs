@@ -52,7 +52,7 @@ public class SlotMachineButtonsContainer
     {
         // Converts pixels to the range -1..1 with the origin at screen center; for example x=960
         // on a 1920 wide screen gives 0.
-        this.privateTouch.touchPos = new Vector3(2f * ((float)touch.touchPos.x / Screen.width - 0.5f), 2f * ((float)touch.touchPos.y / Screen.height - 0.5f));
+        this.privateTouch.touchPos = new Vector3(2f * (touch.touchPos.x / Screen.width - 0.5f), 2f * (touch.touchPos.y / Screen.height - 0.5f));
         this.privateTouch.phase = touch.phase;
         // While a dialog is open, no other button sees touches; any hit on the dialog closes it.
         if (modalMode)
