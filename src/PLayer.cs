@@ -57,9 +57,9 @@ public class PLayer
         // push the day back.
         if(newValue <= 5 && goldCoins > 5)// player got 5 coin less means bankrupt
         {
-            long newTicks=System.DateTime.Now.Ticks /TimeSpan.TicksPerSecond;
-            SlotMachinePLayerPrefs.SetString("bankRuptcyDatesec",""+newTicks);
-            Debug.Log("bankRuptcyDatesec: " +newTicks );
+            long timerSec=System.DateTime.Now.Ticks /TimeSpan.TicksPerSecond;
+            SlotMachinePLayerPrefs.SetString("bankRuptcyDatesec",""+timerSec);
+            Debug.Log("bankRuptcyDatesec: " +timerSec );
         }
     }
     private int SlotDpllars;
