@@ -178,7 +178,7 @@ public class Swiper : MonoBehaviour
 
 					{
 
-						Debug.Log("l((time<0.3f) && ((howfar>0.4f) || (howfar<-0.4f)))ockPanelToPlace(vel,time); "+vel+" time : "+time);
+						Debug.Log("lockPanelToPlace(vel,time); "+vel+" time : "+time);
 
 						lockPanelToPlace(vel,time);
 
