@@ -147,8 +147,7 @@ namespace dallelia.social.spotnslot
 								listener.OnGetSpotNSlotPrivateUserData(spotPrivate, new DLIResult(DLIResult.resultCode.Sucess, "Recieved private User data")); 
 						}		
 					} catch(Exception ex){
-						string 	str = "Error : "+ex.Message;
-						Debug.Log (str);
+						Debug.Log ("Error : "+ex.Message);
 						
 						}
 				});
@@ -239,8 +238,7 @@ namespace dallelia.social.spotnslot
 						listener.OnSetSpotNSlotPrivateUserData(mydata, new DLIResult(DLIResult.resultCode.Sucess, "Saved private User data")); 
 					}		
 				} catch(Exception ex){
-					string str = "SetSpotNSlotPrivateData : "+ex.Message;
-					Debug.Log (str);
+					Debug.Log ("SetSpotNSlotPrivateData : "+ex.Message);
 				}
 			});
 		}
@@ -262,8 +260,7 @@ namespace dallelia.social.spotnslot
 						listener.OnSetSpotNSlotPublicUserData(mydata, new DLIResult(DLIResult.resultCode.Sucess, "Saved Public User data")); 
 					}		
 				} catch(Exception ex){
-					string str = "SetSpotNSlotPubliceData : "+ex.Message;
-					Debug.Log (str);
+					Debug.Log ("SetSpotNSlotPubliceData : "+ex.Message);
 				}
 			});
 		}
