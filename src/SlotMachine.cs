@@ -243,11 +243,11 @@ BonusMachineController bonusMachineController;
 		Vector3 boundCounterRotator = new Vector3 (backPlaneBoundingBox.x,backPlaneBoundingBox.y,backPlaneBoundingBox.z-0.2f);
 		Vector3 boundBehindBox1 = new Vector3 (backPlaneBoundingBox.x,backPlaneBoundingBox.y,backPlaneBoundingBox.z-0.075f);
 		Vector3 boundBeforeBox1 = new Vector3 (backPlaneBoundingBox.x,backPlaneBoundingBox.y,backPlaneBoundingBox.z-0.05f);
-		Vector3 boundMenuMuller = new Vector3 (backPlaneBoundingBox.x,backPlaneBoundingBox.y,backPlaneBoundingBox.z-0.025f);
+		Vector3 boundHolderBGBox = new Vector3 (backPlaneBoundingBox.x,backPlaneBoundingBox.y,backPlaneBoundingBox.z-0.025f);
 
 
 		slotMachineButtonsContainer.newButton (this.gameObject, "LevelDeepBG", "below the green back ground/bonus-black-back-ground", new Vector2 (-1, 0), new Vector2 (-1, 0), new Vector2 (0.15f, 1), boundBeforeBox, null);
-		slotMachineButtonsContainer.newButton (this.gameObject, "LevelBG", "buttons/level/BG", new Vector2 (-1, -0.65f), new Vector2 (-1, -1), new Vector2 (0.2f, 0.6f), boundMenuMuller, null);
+		slotMachineButtonsContainer.newButton (this.gameObject, "LevelBG", "buttons/level/BG", new Vector2 (-1, -0.65f), new Vector2 (-1, -1), new Vector2 (0.2f, 0.6f), boundHolderBGBox, null);
 		XPBAR = slotMachineButtonsContainer.newButton (this.gameObject, "XPBar", "buttons/level/level-bar-BG", new Vector2 (-1, -0.23f), new Vector2 (-1, 0), new Vector2 (0.2f, 0.32f), boundBehindBox, null);
 		XPBARORIGLOCATION = new Vector3(XPBAR.holderGO.transform.localPosition.x,XPBAR.holderGO.transform.localPosition.y,XPBAR.holderGO.transform.localPosition.z);
 		// Starts the bar one full height down, which is the empty position setXPBAR measures from.
@@ -268,7 +268,7 @@ BonusMachineController bonusMachineController;
 		shopButton.waitWIthActionForEndOfUnpressAnimation = true;
 
 		balanceHolder = slotMachineButtonsContainer.newButton (this.gameObject, "BalanceHolder", "buttons/balance-bar", new Vector2 (0.98315f, 0.97f), new Vector2 (1.74f, 1), new Vector2 (-0.7222f,0.2537f), boundBeforeBox1, null);
-		bucketandXPHolder = slotMachineButtonsContainer.newButton (this.gameObject, "BucketandXPHolderBG", "buttons/strike balance bar/strike-balance-BG", new Vector2 (-0.98315f, 0.97f), new Vector2 (-0.97818184f, 0.88095236f), new Vector2 (-1.0185186f,0.31111112f), boundMenuMuller, null);
+		bucketandXPHolder = slotMachineButtonsContainer.newButton (this.gameObject, "BucketandXPHolderBG", "buttons/strike balance bar/strike-balance-BG", new Vector2 (-0.98315f, 0.97f), new Vector2 (-0.97818184f, 0.88095236f), new Vector2 (-1.0185186f,0.31111112f), boundHolderBGBox, null);
 		bucketandXPHolder = slotMachineButtonsContainer.newButton (this.gameObject, "BucketandXPHolder", "buttons/strike balance bar/strike-balance-bar", new Vector2 (-0.98315f, 0.97f), new Vector2 (-0.97818184f, 0.88095236f), new Vector2 (-1.0185186f,0.31111112f), boundBehindBox1, null);
 		bucketandXPHolder.resizeOnclick = false;
 
